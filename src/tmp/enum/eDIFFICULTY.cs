@@ -1,0 +1,6 @@
+public enum eDIFFICULTY
+{
+    Normal,
+    Hard,
+    Hell,
+}

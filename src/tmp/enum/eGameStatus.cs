@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum eGameStatus
+{
+    WaitInit,
+    WaitStart,
+    WaitNext,
+    RuningWave,
+    WaveEnded,
+    EndGame,
+}

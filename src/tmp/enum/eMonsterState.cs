@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum eMonsterState
+{
+    Idle,
+    Running,
+    Deaded,
+}

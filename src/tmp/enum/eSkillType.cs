@@ -1,0 +1,10 @@
+public enum eSkillType
+{
+    Insite,
+    Might,
+    Haste,
+    HolyFreeze,
+    Meteor,
+    IceStone,
+    Shuffle,
+}

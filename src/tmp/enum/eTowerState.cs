@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum eTowerState
+{
+    Idle    = 0,
+    Attack  = 1,
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+
+public enum ScreenState
+{
+    Open,
+    InTransition,
+    Closed,
+    Expanded,
+    Collapsed, 
+}
