@@ -447,7 +447,7 @@ public class Player : MonoBehaviour
             return false;
         }
 
-        if( 0 >= _Stat._InsiteLv && Ty != eSkillType.Aura )
+        if( 0 >= _Stat._InsiteLv && Ty != eSkillType.Insite )
         {
             return false;
         }
@@ -457,7 +457,7 @@ public class Player : MonoBehaviour
             return false;
         }
 
-        if( Ty == eSkillType.Aura && 0 < _Stat._InsiteLv )
+        if( Ty == eSkillType.Insite && 0 < _Stat._InsiteLv )
         {
             if( null == _AuraScript )
             {

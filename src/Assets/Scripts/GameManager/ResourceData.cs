@@ -144,7 +144,7 @@ public class ResourceData
 
                 switch (_eLanguage)
                 {
-                    case eLanguage.Eng:
+                    case eLanguage.English:
                         TargetText = _XMLTextGame.GetEn(ii);
                         break;
 
@@ -348,7 +348,7 @@ public class ResourceData
 
                 switch (_eLanguage)
                 {
-                    case eLanguage.Eng:
+                    case eLanguage.English:
                         TargetText = _XMLTextTutorial.GetEn(ii);
                         break;
 

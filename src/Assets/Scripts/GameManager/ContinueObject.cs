@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// 이어하기용 설치 타워 정보
+/// </summary>
+public class cContinueTower
+{
+    public eTowerType _Type;
+    public int _Level;
+    public int _PlaceX;         // 그리드 x
+    public int _PlaceZ;         // 그리드 z
+    public int _KillCount;
+}
+
+/// <summary>
+/// 이어하기 정보. ContinueData 에 문자열로 저장된다.
+/// 문자열: "Episode,Stage,Difficulty,CurrentWave,GateHP,PlayerMp,PlayedTime" 뒤에
+///         타워마다 ";Type,Level,PlaceX,PlaceZ,KillCount" (숫자, 소수점은 '.')
+/// </summary>
+public class ContinueObject : MonoBehaviour
+{
+    public static string s_CONTINUEOBJ_NAME = "ContinueObject";
+
+    public static char s_SECTION_SEPARATOR = ';';
+    public static char s_VALUE_SEPARATOR = ',';
+    public static int s_GAME_VALUE_COUNT = 7;
+    public static int s_TOWER_VALUE_COUNT = 5;
+
+    // 스테이지
+    public int _Episode;
+    public int _Stage;
+    public eDIFFICULTY _Difficulty;
+
+    // 게임 진행
+    public int _CurrentWave;
+    public int _GateHP;
+    public int _PlayerMp;
+    public float _PlayedTime;
+
+    // 설치된 타워
+    public List<cContinueTower> _Towers = new List<cContinueTower>();
+
+
+    // 진행중인 게임에서 정보를 모은다
+    public bool CreateGameSaveData()
+    {
+        throw new System.NotImplementedException();
+    }
+
+    public bool IsExistData()
+    {
+        return 0 < _Episode && 0 < _Stage;
+    }
+
+    // 데이터가 없으면 빈 문자열 (ContinueData.Save 가 파일을 지움)
+    public string GetStringForWrite()
+    {
+        if (!IsExistData())
+        {
+            return string.Empty;
+        }
+
+        CultureInfo Inv = CultureInfo.InvariantCulture;
+        StringBuilder Builder = new StringBuilder();
+
+        Builder.Append(_Episode.ToString(Inv)).Append(s_VALUE_SEPARATOR);
+        Builder.Append(_Stage.ToString(Inv)).Append(s_VALUE_SEPARATOR);
+        Builder.Append(((int)_Difficulty).ToString(Inv)).Append(s_VALUE_SEPARATOR);
+        Builder.Append(_CurrentWave.ToString(Inv)).Append(s_VALUE_SEPARATOR);
+        Builder.Append(_GateHP.ToString(Inv)).Append(s_VALUE_SEPARATOR);
+        Builder.Append(_PlayerMp.ToString(Inv)).Append(s_VALUE_SEPARATOR);
+        Builder.Append(_PlayedTime.ToString("R", Inv));
+
+        foreach (cContinueTower Tower in _Towers)
+        {
+            Builder.Append(s_SECTION_SEPARATOR);
+            Builder.Append(((int)Tower._Type).ToString(Inv)).Append(s_VALUE_SEPARATOR);
+            Builder.Append(Tower._Level.ToString(Inv)).Append(s_VALUE_SEPARATOR);
+            Builder.Append(Tower._PlaceX.ToString(Inv)).Append(s_VALUE_SEPARATOR);
+            Builder.Append(Tower._PlaceZ.ToString(Inv)).Append(s_VALUE_SEPARATOR);
+            Builder.Append(Tower._KillCount.ToString(Inv));
+        }
+
+        return Builder.ToString();
+    }
+
+    // 잘못된 문자열이면 데이터 없음 (IsExistData false)
+    public bool RestoreFromLoadedString(string Data)
+    {
+        ClearData();
+
+        if (cUtility.IsEmptyString(Data) || 0 >= Data.Trim().Length)
+        {
+            return false;
+        }
+
+        try
+        {
+            CultureInfo Inv = CultureInfo.InvariantCulture;
+            string[] Sections = Data.Trim().Split(s_SECTION_SEPARATOR);
+
+            string[] Values = Sections[0].Split(s_VALUE_SEPARATOR);
+            if (s_GAME_VALUE_COUNT != Values.Length)
+            {
+                throw new FormatException("game value count " + Values.Length.ToString());
+            }
+
+            int Episode = int.Parse(Values[0], Inv);
+            int Stage = int.Parse(Values[1], Inv);
+            int Difficulty = int.Parse(Values[2], Inv);
+            if (0 >= Episode || 0 >= Stage || (int)eDIFFICULTY.Normal > Difficulty || (int)eDIFFICULTY.Hell < Difficulty)
+            {
+                throw new FormatException("stage " + Sections[0]);
+            }
+
+            int CurrentWave = int.Parse(Values[3], Inv);
+            int GateHP = int.Parse(Values[4], Inv);
+            int PlayerMp = int.Parse(Values[5], Inv);
+            float PlayedTime = float.Parse(Values[6], NumberStyles.Float, Inv);
+
+            List<cContinueTower> Towers = new List<cContinueTower>();
+            for (int ii = 1; Sections.Length > ii; ++ii)
+            {
+                string[] TowerValues = Sections[ii].Split(s_VALUE_SEPARATOR);
+                if (s_TOWER_VALUE_COUNT != TowerValues.Length)
+                {
+                    throw new FormatException("tower " + Sections[ii]);
+                }
+
+                int Type = int.Parse(TowerValues[0], Inv);
+                if (!Enum.IsDefined(typeof(eTowerType), Type) || (int)eTowerType.Error == Type)
+                {
+                    throw new FormatException("tower type " + Sections[ii]);
+                }
+
+                cContinueTower Tower = new cContinueTower();
+                Tower._Type = (eTowerType)Type;
+                Tower._Level = int.Parse(TowerValues[1], Inv);
+                Tower._PlaceX = int.Parse(TowerValues[2], Inv);
+                Tower._PlaceZ = int.Parse(TowerValues[3], Inv);
+                Tower._KillCount = int.Parse(TowerValues[4], Inv);
+                Towers.Add(Tower);
+            }
+
+            _Episode = Episode;
+            _Stage = Stage;
+            _Difficulty = (eDIFFICULTY)Difficulty;
+            _CurrentWave = CurrentWave;
+            _GateHP = GateHP;
+            _PlayerMp = PlayerMp;
+            _PlayedTime = PlayedTime;
+            _Towers = Towers;
+        }
+        catch (Exception e)
+        {
+            cUtility.Error("ContinueObject::RestoreFromLoadedString - Wrong Data! ", e.Message);
+            ClearData();
+            return false;
+        }
+
+        return true;
+    }
+
+    void ClearData()
+    {
+        _Episode = 0;
+        _Stage = 0;
+        _Difficulty = eDIFFICULTY.Normal;
+        _CurrentWave = 0;
+        _GateHP = 0;
+        _PlayerMp = 0;
+        _PlayedTime = 0.0f;
+        _Towers = new List<cContinueTower>();
+    }
+}
