@@ -116,7 +116,12 @@ public static class HostShell
                 {
                     return "no object " + arg;
                 }
-                Touch(GameObject.Find("2D Camera").camera.WorldToScreenPoint(target.transform.position));
+                Vector3 point = GameObject.Find("2D Camera").camera.WorldToScreenPoint(target.transform.position);
+                if (point.x < 0f || point.y < 0f || point.x > Screen.width || point.y > Screen.height)
+                {
+                    return arg + " is off the screen";
+                }
+                Touch(point);
                 break;
 
             case "tap":

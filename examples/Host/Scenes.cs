@@ -82,8 +82,8 @@ public static partial class Scenes
     public static Toggle2D Toggle(string name, Transform parent, float x, float y)
     {
         Toggle2D toggle = Ui<Toggle2D>(name, parent, x, y);
-        toggle._OnSound = Sound("Sound/Buttons/On");
-        toggle._OffSound = Sound("Sound/Buttons/Off");
+        toggle._OnSound = Sound("Sound/Buttons/ToggleOn");
+        toggle._OffSound = Sound("Sound/Buttons/ToggleOff");
         return toggle;
     }
 

@@ -41,6 +41,12 @@ public class MainMenuTests : HostTest
         HostShell.Start(_SaveFolder);
     }
 
+    // The other scenes are other tests' subject: here only their loading is checked, so none is built.
+    static void BuildOnlyMain()
+    {
+        EngineLoop.SceneBuilder = name => { if ("Scene_Main" == name) Scenes.Build(name); };
+    }
+
     [Fact]
     public void FirstStartWritesTheSaveFromGameData()
     {
@@ -65,6 +71,7 @@ public class MainMenuTests : HostTest
     [Fact]
     public void PlayLoadsTheStageSelectAfterHalfASecond()
     {
+        BuildOnlyMain();
         Run("press _btnPlay", "wait 0.3");
         Assert.Equal("Scene_Main", Application.loadedLevelName);
         Run("wait 0.3");
@@ -93,6 +100,7 @@ public class MainMenuTests : HostTest
     [Fact]
     public void HowToPlayLoadsTheTutorial()
     {
+        BuildOnlyMain();
         Run("press _btnHowtoPlay");
         Assert.Equal("Scene_Tutorial", Application.loadedLevelName);
     }
