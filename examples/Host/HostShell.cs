@@ -116,12 +116,11 @@ public static class HostShell
                 {
                     return "no object " + arg;
                 }
-                Vector3 point = GameObject.Find("2D Camera").camera.WorldToScreenPoint(target.transform.position);
-                if (point.x < 0f || point.y < 0f || point.x > Screen.width || point.y > Screen.height)
+                if (!OnScreen(target))
                 {
                     return arg + " is off the screen";
                 }
-                Touch(point);
+                Touch(GameObject.Find("2D Camera").camera.WorldToScreenPoint(target.transform.position));
                 break;
 
             case "tap":
@@ -170,6 +169,18 @@ public static class HostShell
         return Application.QuitRequested ? "application quit" : string.Empty;
     }
 
+    // A UI element is on the screen when the 2D camera sees it (a closed Screen2D is moved out of view).
+    static bool OnScreen(GameObject obj)
+    {
+        GameObject cam = GameObject.Find("2D Camera");
+        if (null == cam)
+        {
+            return true;
+        }
+        Vector3 point = cam.camera.WorldToScreenPoint(obj.transform.position);
+        return point.x >= 0f && point.y >= 0f && point.x <= Screen.width && point.y <= Screen.height;
+    }
+
     static float Number(string text)
     {
         return float.Parse(text, CultureInfo.InvariantCulture);
@@ -182,7 +193,7 @@ public static class HostShell
         foreach (GameObject obj in EngineLoop.Objects)
         {
             TextMesh mesh = obj.GetComponent<TextMesh>();
-            if (null != mesh && !string.IsNullOrEmpty(mesh.text) && (null == obj.renderer || obj.renderer.enabled))
+            if (null != mesh && !string.IsNullOrEmpty(mesh.text) && (null == obj.renderer || obj.renderer.enabled) && OnScreen(obj))
             {
                 sb.AppendLine("text " + obj.name + ": " + mesh.text);
             }

@@ -9,7 +9,7 @@ public static class Program
     {
         string saveFolder = 0 < args.Length ? args[0] : Path.Combine(Directory.GetCurrentDirectory(), "save");
         HostShell.Start(saveFolder);
-        Console.WriteLine("Scene_Main started; saves in " + saveFolder + ". Commands: press, tap, key, gui, wait, show, quit.");
+        Console.WriteLine("Scene_Main started; saves in " + saveFolder + ". Commands: press, tap, pinch, three, drag, key, gui, wait, show, quit.");
 
         string line;
         while (null != (line = Console.ReadLine()))

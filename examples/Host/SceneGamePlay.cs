@@ -10,11 +10,7 @@ public static partial class Scenes
         MainCamera("Main Camera", camNode);
         Camera2D().gameObject.AddComponent<Camera2D>();
 
-        // The Player placeholder prefab: CharacterController, Player, its clips and PickingCollider.
-        GameObject player = Object.Instantiate(Resources.Load("Player/Player")) as GameObject;
-        player.name = "Player";
-        player.GetComponent<Player>()._Levelup = Sound("Sound/LevelUp");
-        player.GetComponent<Player>()._PickPointer = Sound("Sound/Pick");
+        PlayerObject();
 
         GamePlayUIManager ui = Obj("GamePlayUIManager", null, typeof(GamePlayUIManager)).GetComponent<GamePlayUIManager>();
         Transform uiRoot = ui.transform;
@@ -22,9 +18,22 @@ public static partial class Scenes
         GamePlayHUD(uiRoot, ui);
         GamePlayYesNoPopup(uiRoot, ui);
         // UI groups of the other parts
+        BuildTowerUi(uiRoot, ui);
         GamePlaySkillUI(uiRoot, ui);
+        BuildPauseUi(uiRoot, ui);
 
         Obj("GameManager", null, typeof(GameManager));
+    }
+
+    // "Player" from its placeholder prefab (CharacterController, Player, its clips and PickingCollider), with its sounds.
+    static Player PlayerObject()
+    {
+        GameObject obj = Object.Instantiate(Resources.Load("Player/Player")) as GameObject;
+        obj.name = "Player";
+        Player player = obj.GetComponent<Player>();
+        player._Levelup = Sound("Sound/LevelUp");
+        player._PickPointer = Sound("Sound/Pick");
+        return player;
     }
 
     // HUD (the default screen: TextGame.xml's labels and the values), Skip, the clear and failed screens.
@@ -32,11 +41,10 @@ public static partial class Scenes
     {
         Screen2D hud = Obj("HUD", uiRoot, typeof(Screen2D)).GetComponent<Screen2D>();
         ui._default = hud;
-        string[] labels = { "txtWave", "txtNextWave", "txtGateHP", "txtLevel", "txtExp", "txtMP", "txtSP", "txtSkillGage" };
-        for (int ii = 0; ii < labels.Length; ++ii)
-        {
-            Text(labels[ii], hud.transform, -380f, 220f - 20f * ii);
-        }
+        Text("txtWave", hud.transform, -380f, 220f);
+        Text("txtGateHP", hud.transform, -380f, 180f);
+        Text("txtExp", hud.transform, -380f, 140f);
+        Text("txtMP", hud.transform, -380f, 120f);
         ui._txtWaveNum = Text("_txtWaveNum", hud.transform, -280f, 220f);
         ui._txtNextWaveTime = Text("_txtNextWaveTime", hud.transform, -280f, 200f);
         ui._txtGateHPNum = Text("_txtGateHPNum", hud.transform, -280f, 180f);
@@ -50,8 +58,7 @@ public static partial class Scenes
 
         ui._ClearScreen = Obj("ClearScreen", uiRoot, typeof(Screen2D)).GetComponent<Screen2D>();
         Text("txtClear", ui._ClearScreen.transform, 0f, 60f);
-        Text("txtRank", ui._ClearScreen.transform, -40f, 20f);
-        ui._txtRankNum = Text("_txtRankNum", ui._ClearScreen.transform, 40f, 20f);
+        ui._txtRankNum = Text("_txtRankNum", ui._ClearScreen.transform, 0f, 20f);
         ui._btnClearOK = Button("_btnClearOK", ui._ClearScreen.transform, 0f, -60f);
 
         ui._FailedScreen = Obj("FailedScreen", uiRoot, typeof(Screen2D)).GetComponent<Screen2D>();
@@ -65,6 +72,36 @@ public static partial class Scenes
         ui._YesNoPopupScr._txtQuestion = Text("_txtQuestion", ui._YesNoPopupScr.transform, 0f, 40f);
         ui._YesNoPopupScr._btnYes = Button("_btnYes", ui._YesNoPopupScr.transform, -60f, -40f);
         ui._YesNoPopupScr._btnNo = Button("_btnNo", ui._YesNoPopupScr.transform, 60f, -40f);
+    }
+
+    // Tower place icon (a button and its MP cost for each tower that can be placed) and the tower menu (a screen
+    // that a tapped tower opens: upgrade, race change, sell, warp with their costs).
+    static void BuildTowerUi(Transform uiRoot, GamePlayUIManager ui)
+    {
+        Text("txtTower", uiRoot, 120f, -200f);
+        ui._btnPlaceElec = Button("_btnPlaceElec", uiRoot, 180f, -200f);
+        ui._btnPlaceWind = Button("_btnPlaceWind", uiRoot, 240f, -200f);
+        ui._btnPlaceFire = Button("_btnPlaceFire", uiRoot, 300f, -200f);
+        ui._btnPlaceIce = Button("_btnPlaceIce", uiRoot, 360f, -200f);
+        ui._txtPlaceElec = Text("_txtPlaceElec", uiRoot, 180f, -170f);
+        ui._txtPlaceWind = Text("_txtPlaceWind", uiRoot, 240f, -170f);
+        ui._txtPlaceFire = Text("_txtPlaceFire", uiRoot, 300f, -170f);
+        ui._txtPlaceIce = Text("_txtPlaceIce", uiRoot, 360f, -170f);
+
+        ui._TowerMenu = Obj("TowerMenu", uiRoot, typeof(Screen2D)).GetComponent<Screen2D>();
+        Transform menu = ui._TowerMenu.transform;
+        ui._btnUpgrade = Button("_btnUpgrade", menu, -360f, 40f);
+        ui._btnRaceChange = Button("_btnRaceChange", menu, -360f, 0f);
+        ui._btnSell = Button("_btnSell", menu, -360f, -40f);
+        ui._btnWarp = Button("_btnWarp", menu, -360f, -80f);
+        Text("txtUpgrade", ui._btnUpgrade.transform, -360f, 40f);
+        Text("txtRaceChange", ui._btnRaceChange.transform, -360f, 0f);
+        Text("txtSell", ui._btnSell.transform, -360f, -40f);
+        Text("txtWarp", ui._btnWarp.transform, -360f, -80f);
+        ui._txtUpgradeCost = Text("_txtUpgradeCost", menu, -280f, 40f);
+        ui._txtRaceChangeCost = Text("_txtRaceChangeCost", menu, -280f, 0f);
+        ui._txtSellCost = Text("_txtSellCost", menu, -280f, -40f);
+        ui._txtWarpCount = Text("_txtWarpCount", menu, -280f, -80f);
     }
 
     // Skill menu (the SkillUI screen), active skill buttons, 2X, view, hold and the monster information.
@@ -102,6 +139,21 @@ public static partial class Scenes
         skill._txtIceStoneLv = Text("_txtIceStoneLv", menu, 0f, -100f);
         skill._btnBack = Button("_btnBack", menu, 0f, -140f);
         ui._SkillUI = skill;
+    }
+
+    // The pause button and the pause menu (the PauseUI screen: mute, resume, quit, save and quit with their labels).
+    static void BuildPauseUi(Transform uiRoot, GamePlayUIManager ui)
+    {
+        ui._btnPause = Button("_btnPause", uiRoot, 300f, 210f);
+        ui._PauseUI = Obj("PauseUI", uiRoot, typeof(PauseUI)).GetComponent<PauseUI>();
+        Transform menu = ui._PauseUI.transform;
+        ui._PauseUI._tglMute = Toggle("_tglMute", menu, 150f, 100f);
+        ui._PauseUI._btnResume = Button("_btnResume", menu, 150f, 50f);
+        ui._PauseUI._btnQuit = Button("_btnQuit", menu, 150f, 0f);
+        ui._PauseUI._btnSaveAndQuit = Button("_btnSaveAndQuit", menu, 150f, -50f);
+        Text("txtResume", ui._PauseUI._btnResume.transform, 150f, 50f);
+        Text("txtQuit", ui._PauseUI._btnQuit.transform, 150f, 0f);
+        Text("txtSaveAndQuit", ui._PauseUI._btnSaveAndQuit.transform, 150f, -50f);
     }
 
     // The stage map Scene_Stage{episode}_{stage}, loaded on top of Scene_GamePlay: every stage has the same map,

@@ -81,6 +81,7 @@ public class PauseUI : Screen2D
 		GameManager.s_Inst._Resource.SaveContinueData(false);
 		cUtility.WaitLoop(1f);
 		Time.timeScale = 1;
+		GameManager.s_Inst._GameSpeed = 1f;
 		Application.LoadLevel("Scene_StageSelect");
     }
 

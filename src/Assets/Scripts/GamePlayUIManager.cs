@@ -28,11 +28,14 @@ public class GamePlayUIManager : Screen2DManager
 
         InitHUD();
         InitTowerUI();
+        InitSkillUI();
+        InitPauseUI();
     }
 
     public void Update()
     {
         UpdateHUD();
+        UpdateTowerUI();
     }
 
     #region Base / HUD / Clear / Failed
@@ -75,6 +78,10 @@ public class GamePlayUIManager : Screen2DManager
         _btnSkip.AddEventListener("press", OnSkip);
         _btnClearOK.AddEventListener("press", OnBackToStageSelect);
         _btnFailedOK.AddEventListener("press", OnBackToStageSelect);
+
+        // 끝날때까지 숨김
+        cUtility.EnableRender(_ClearScreen.transform, false);
+        cUtility.EnableRender(_FailedScreen.transform, false);
     }
 
     // 매 프레임 HUD 값 갱신
@@ -115,10 +122,11 @@ public class GamePlayUIManager : Screen2DManager
         _eLanguage = Lang;
     }
 
-    // 테이블에서 오는 UI 값 : 타워 설치 버튼의 MP 비용
+    // 테이블과 세이브에서 오는 UI 값 : 타워 설치 버튼의 MP 비용, 배운 액티브 스킬 버튼
     public void InitXMLData()
     {
         OnTowerPlaceMode();
+        ShowActiveSkillButtons(true);
     }
 
     // false : 터치가 버튼 위에 있음 (게임 입력 안함)
@@ -167,11 +175,13 @@ public class GamePlayUIManager : Screen2DManager
         GameManager.s_Inst._MonsterMgr._ClearRank = (int)Rank;
 
         _txtRankNum.text = Rank.ToString();
+        cUtility.EnableRender(_ClearScreen.transform, true);
         _ClearScreen.Open();
     }
 
     public void OnGameFailedNFY()
     {
+        cUtility.EnableRender(_FailedScreen.transform, true);
         _FailedScreen.Open();
     }
 
@@ -290,7 +300,39 @@ public class GamePlayUIManager : Screen2DManager
     #endregion
 
     #region Pause
-    public void OnClosePause() { throw new System.NotImplementedException(); }
+    // ==============
+    // pause : PauseUI (음소거, 계속하기, 나가기, 저장 후 나가기) 를 여는 동안 게임 시간을 멈춘다
+    // ==============
+    public Button2D _btnPause;
+    public float _PausedGameSpeed = 1.0f;       // 멈추기 전 게임 속도
+
+    public void InitPauseUI()
+    {
+        _btnPause.AddEventListener("press", OnPause);
+    }
+
+    // GameManager.Update 가 Time.timeScale 을 _GameSpeed 로 되돌리므로 둘 다 멈춘다
+    // 게임이 끝나면 (클리어, 실패 화면) 열지 않는다 : 끝난 게임은 저장하지 않음
+    protected void OnPause(EVREBEXEvent e)
+    {
+        GameManager GameMgr = GameManager.s_Inst;
+        if (_YesNoPopupScr._IsPopupShow || _PauseUI.IsOpen)
+            return;
+        if (null != GameMgr._MonsterMgr && eGameStatus.EndGame == GameMgr._MonsterMgr._eGameState)
+            return;
+
+        _PausedGameSpeed = GameMgr._GameSpeed;
+        GameMgr._GameSpeed = 0f;
+        Time.timeScale = 0f;
+        _PauseUI.Open();
+    }
+
+    public void OnClosePause()
+    {
+        _PauseUI.Close();
+        GameManager.s_Inst._GameSpeed = _PausedGameSpeed;
+        Time.timeScale = _PausedGameSpeed;
+    }
     #endregion
 
     #region Tower Place / Tower Menu
@@ -310,21 +352,21 @@ public class GamePlayUIManager : Screen2DManager
     // ==============
     // tower menu : 타워를 누르면 열림
     // ==============
-    public Transform _TowerMenu;
+    public Screen2D _TowerMenu;
     public Button2D _btnUpgrade;
     public Button2D _btnRaceChange;
     public Button2D _btnSell;
     public Button2D _btnWarp;
-    public TextMesh _txtUpgrade;
-    public TextMesh _txtRaceChange;
-    public TextMesh _txtSell;
-    public TextMesh _txtWarp;
+    public TextMesh _txtUpgradeCost;
+    public TextMesh _txtRaceChangeCost;
+    public TextMesh _txtSellCost;
+    public TextMesh _txtWarpCount;
     public TowerAI _SelectedTower;
+    public float _TowerMenuCloseTime;
 
     public static string s_STRING_MAX = "MAX";
     public static string s_STRING_MP = "MP ";
     public static string s_STRING_KILL = " Kill ";
-    public static string s_STRING_WARP = "Warp ";
 
     public void InitTowerUI()
     {
@@ -339,6 +381,19 @@ public class GamePlayUIManager : Screen2DManager
         _btnWarp.AddEventListener("press", OnWarp);
 
         CancelTowerClick();
+    }
+
+    // 버튼을 누른 터치가 게임 입력으로 넘어가지 않게 메뉴는 조금 뒤에 닫는다
+    public void UpdateTowerUI()
+    {
+        if (0f != _TowerMenuCloseTime && _TowerMenuCloseTime < Time.realtimeSinceStartup)
+            CancelTowerClick();
+    }
+
+    void CloseTowerMenu()
+    {
+        _SelectedTower = null;
+        _TowerMenuCloseTime = Time.realtimeSinceStartup + s_MenuCloseInterval;
     }
 
     protected void OnPlaceElec(EVREBEXEvent e) { SelectPlaceTower(eTowerType.Electronic); }
@@ -410,55 +465,59 @@ public class GamePlayUIManager : Screen2DManager
     public void OnTowerClicked(TowerAI Tower)
     {
         _SelectedTower = Tower;
+        _TowerMenuCloseTime = 0f;
         TowerStat Stat = Tower._Base._Stat;
         TowerStat NextStat = GameManager.s_Inst._TowerMgr.GetTowerStat(Tower._Base._RTTI, Stat._Level);
 
         // upgrade : 마지막 레벨이면 없음
         if (null == NextStat)
         {
-            _txtUpgrade.text = s_STRING_MAX;
+            _txtUpgradeCost.text = s_STRING_MAX;
             _btnUpgrade.Disable();
         }
         else
         {
-            _txtUpgrade.text = s_STRING_MP + NextStat._MpCost.ToString();
+            _txtUpgradeCost.text = s_STRING_MP + NextStat._MpCost.ToString();
             _btnUpgrade.Enable();
         }
 
         // race change
         if (eTowerType.Error == Stat._RaceChangeType)
         {
-            _txtRaceChange.text = string.Empty;
+            _txtRaceChangeCost.text = string.Empty;
             _btnRaceChange.Disable();
         }
         else
         {
-            _txtRaceChange.text = Stat._RaceChangeType.ToString() + " " + s_STRING_MP + Stat._RaceChangeCost.ToString()
+            TowerStat RaceStat = GameManager.s_Inst._TowerMgr.GetTowerStat(Stat._RaceChangeType, Stat._Level);
+            string RaceName = (eLanguage.Korea == _eLanguage) ? RaceStat._NameK : RaceStat._NameE;
+            _txtRaceChangeCost.text = RaceName + " " + s_STRING_MP + Stat._RaceChangeCost.ToString()
                 + s_STRING_KILL + Tower._KillCount.ToString() + "/" + Stat._RaceChangeKill.ToString();
             _btnRaceChange.Enable();
         }
 
-        _txtSell.text = s_STRING_MP + Stat._MpCost.ToString();
+        _txtSellCost.text = s_STRING_MP + Stat._MpCost.ToString();
         _btnSell.Enable();
 
         // warp : 남은 횟수가 있을때만
-        _txtWarp.text = s_STRING_WARP + Tower._Base._WarpCount.ToString();
+        _txtWarpCount.text = Tower._Base._WarpCount.ToString();
         if (0 < Tower._Base._WarpCount)
             _btnWarp.Enable();
         else
             _btnWarp.Disable();
 
-        cUtility.EnableRender(_TowerMenu, true);
+        _TowerMenu.Open();
     }
 
     public void CancelTowerClick()
     {
         _SelectedTower = null;
+        _TowerMenuCloseTime = 0f;
         _btnUpgrade.Disable();
         _btnRaceChange.Disable();
         _btnSell.Disable();
         _btnWarp.Disable();
-        cUtility.EnableRender(_TowerMenu, false);
+        _TowerMenu.Close();
     }
 
     protected void OnUpgrade(EVREBEXEvent e)
@@ -470,7 +529,7 @@ public class GamePlayUIManager : Screen2DManager
         TowerStat NextStat = GameManager.s_Inst._TowerMgr.GetTowerStat(Base._RTTI, Base._Stat._Level);
         if (null != NextStat)
             GameManager.s_Inst.OnUpgradeTower(_SelectedTower._TowerID, NextStat._MpCost);
-        CancelTowerClick();
+        CloseTowerMenu();
     }
 
     protected void OnRaceChange(EVREBEXEvent e)
@@ -481,7 +540,7 @@ public class GamePlayUIManager : Screen2DManager
         TowerStat Stat = _SelectedTower._Base._Stat;
         if (eTowerType.Error != Stat._RaceChangeType)
             GameManager.s_Inst.OnRaceChangeTower(_SelectedTower._TowerID, Stat._RaceChangeType, Stat._RaceChangeCost, Stat._RaceChangeKill);
-        CancelTowerClick();
+        CloseTowerMenu();
     }
 
     protected void OnSell(EVREBEXEvent e)
@@ -490,7 +549,7 @@ public class GamePlayUIManager : Screen2DManager
             return;
 
         GameManager.s_Inst.OnSellTower(_SelectedTower._TowerID);
-        CancelTowerClick();
+        CloseTowerMenu();
     }
 
     // 타워를 옮길 곳을 누르면 YES/NO 로 확인 (TowerManager.WarpTowerComplete)
@@ -501,7 +560,7 @@ public class GamePlayUIManager : Screen2DManager
 
         if (0 < _SelectedTower._Base._WarpCount)
             GameManager.s_Inst.OnWarpTowerMode(_SelectedTower);
-        CancelTowerClick();
+        CloseTowerMenu();
     }
     #endregion
 }

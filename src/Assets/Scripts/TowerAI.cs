@@ -13,7 +13,17 @@ public class cTowerBase
     // 업그레이드, 종족 변경 직전에 불림
     public void OnUpgradeTower()
     {
+        StopUpgradeAbleEffect();
         SoundManager.s_Inst.PlayEffect(_Trans.position, _Stat._UpgradeSound);
+    }
+
+    public void StopUpgradeAbleEffect()
+    {
+        if (-1 != _CurUpgradeAbleEffectID)
+        {
+            GameManager.s_Inst._EffectMgr.Stop(_CurUpgradeAbleEffectID);
+            _CurUpgradeAbleEffectID = -1;
+        }
     }
 
     public void PlaySellSound()
@@ -25,6 +35,7 @@ public class cTowerBase
 public class TowerAI : MonoBehaviour
 {
     public static float s_DAMAGEEFFECT_DURATION = 0.5f;
+    public static string s_UPGRADEABLE_EFFECT = "Effect/UpgradeAble";
 
     public int          _TowerID;
     public int          _KillCount;
@@ -41,7 +52,7 @@ public class TowerAI : MonoBehaviour
         return Initialize(Stat, Type, Pos, false);
     }
 
-    // SameObject : 같은 Prefab 으로 업그레이드 되어 이 객체를 그대로 쓴다
+    // SameObject : 같은 Prefab 으로 업그레이드 되어 이 객체를 그대로 쓴다 (Tower 레이어와 Collider 는 Prefab 에 있음)
     public bool Initialize(TowerStat Stat, eTowerType Type, Vector3 Pos, bool SameObject)
     {
         if (null == Stat)
@@ -52,16 +63,6 @@ public class TowerAI : MonoBehaviour
 
         _Trans = transform;
         _Trans.position = Pos;
-
-        if (!SameObject)
-        {
-            // 터치 (TowerManager.InputUpdate) 와 설치 검사 (Player.CheckTowerPlaceAble) 의 Raycast 대상
-            gameObject.layer = LayerMask.NameToLayer("Tower");
-            if (null == collider)
-            {
-                gameObject.AddComponent<BoxCollider>();
-            }
-        }
 
         _Base = new cTowerBase();
         _Base._Stat = Stat;
@@ -82,6 +83,12 @@ public class TowerAI : MonoBehaviour
             default:
                 cUtility.Error("TowerAI::Initialize - Wrong Type ", Type.ToString());
                 return false;
+        }
+
+        if (!GameManager.s_Inst._EffectMgr.AddInstance(s_UPGRADEABLE_EFFECT))
+        {
+            cUtility.Error("TowerAI::Initialize - _EffectMgr.AddInstance(", s_UPGRADEABLE_EFFECT, ") Failed!");
+            return false;
         }
 
         AddSound(Stat._AttackSound);
@@ -109,6 +116,8 @@ public class TowerAI : MonoBehaviour
         {
             return;
         }
+
+        UpdateUpgradeAbleEffect();
 
         MonsterManager MonMgr = GameManager.s_Inst._MonsterMgr;
 
@@ -141,6 +150,35 @@ public class TowerAI : MonoBehaviour
         SoundManager.s_Inst.PlayEffect(_Trans.position, _Base._Stat._AttackSound);
 
         Target.SetDamage(_TowerID, Attack, _Base._Stat._Type);
+    }
+
+    // 판매로 없어질때
+    public void OnDestroy()
+    {
+        if (null != _Base && null != GameManager.s_Inst)
+        {
+            _Base.StopUpgradeAbleEffect();
+        }
+    }
+
+    // 다음 레벨로 올릴 MP 가 있으면 타워 위에 UpgradeAble 이펙트
+    void UpdateUpgradeAbleEffect()
+    {
+        TowerStat NextStat = GameManager.s_Inst._TowerMgr.GetTowerStat(_Base._RTTI, _Base._Stat._Level);
+        bool bAble = null != NextStat && NextStat._MpCost <= GameManager.s_Inst._PlayerScript._Stat._CurrMp;
+
+        if (bAble && -1 == _Base._CurUpgradeAbleEffectID)
+        {
+            GameObject EffectObj = null;
+            if (GameManager.s_Inst._EffectMgr.Play(s_UPGRADEABLE_EFFECT, out EffectObj, out _Base._CurUpgradeAbleEffectID))
+            {
+                EffectObj.transform.position = _Trans.position;
+            }
+        }
+        else if (!bAble)
+        {
+            _Base.StopUpgradeAbleEffect();
+        }
     }
 
     // 지금 대상이 살아서 사거리 안이면 그대로, 아니면 사거리 안의 가장 가까운 몬스터

@@ -104,10 +104,7 @@ public class cPlayerStat
             }
 
             //스킬 게이지 최대치 = 가장 많이 드는 액티브 스킬
-            if (!cUtility.IsEmptyString(Row.cSkillGage))
-            {
-                _CurrMaxSG = Mathf.Max(_CurrMaxSG, (int)double.Parse(Row.cSkillGage));
-            }
+            _CurrMaxSG = Mathf.Max(_CurrMaxSG, (int)double.Parse(Row.cSkillGage));
         }
     }
 

@@ -45,10 +45,102 @@ public class ContinueObject : MonoBehaviour
     public List<cContinueTower> _Towers = new List<cContinueTower>();
 
 
-    // 진행중인 게임에서 정보를 모은다
+    // 이어하기로 넘어온 오브젝트가 게임 씬에서 되살리는 중 (스테이지 맵을 기다림)
+    public bool _IsRestoring;
+
+
+    // 진행중인 게임에서 정보를 모은다 (스테이지 맵이 올라오기 전이면 false)
     public bool CreateGameSaveData()
     {
-        throw new System.NotImplementedException();
+        GameManager GameMgr = GameManager.s_Inst;
+        if (null == GameMgr || null == GameMgr._MonsterMgr)
+        {
+            return false;
+        }
+
+        MonsterManager MonsterMgr = GameMgr._MonsterMgr;
+        _Episode = MonsterMgr._CurrEpisode;
+        _Stage = MonsterMgr._CurrStageNum;
+        _Difficulty = MonsterMgr._CurrDifficulty;
+        _CurrentWave = Mathf.Min(MonsterMgr._CurrentWave, MonsterMgr._Waves.Count - 1);
+        _GateHP = MonsterMgr._CurrDefenceHP;
+        _PlayerMp = GameMgr._PlayerScript._Stat._CurrMp;
+        _PlayedTime = Time.time - GameMgr._PlayStartTime + GameMgr._PlayedTime;
+
+        _Towers = new List<cContinueTower>();
+        foreach (TowerAI Placed in GameMgr._TowerMgr._mapPlacedTower.Values)
+        {
+            Vector3 Pos = cUtility.GetGridPosition(Placed._Trans.position);
+
+            cContinueTower Tower = new cContinueTower();
+            Tower._Type = Placed._Base._RTTI;
+            Tower._Level = Placed._Base._Stat._Level;
+            Tower._PlaceX = (int)Pos.x;
+            Tower._PlaceZ = (int)Pos.z;
+            Tower._KillCount = Placed._KillCount;
+            _Towers.Add(Tower);
+        }
+
+        return true;
+    }
+
+    // StageDetailUI 의 이어하기 (DontDestroyOnLoad) 가 게임 씬에 도착함 : GameManager.Start 전에
+    // 시작 웨이브 (OnSceneStartNofify 가 넣는다) 와 플레이 시간. 다른 씬이면 쓸모 없으니 지운다.
+    void OnLevelWasLoaded(int Level)
+    {
+        if (_IsRestoring)
+        {
+            return;
+        }
+
+        if ("Scene_GamePlay" != Application.loadedLevelName || !IsExistData() || null == GameManager.s_Inst)
+        {
+            Destroy(gameObject);
+            return;
+        }
+
+        GameManager.s_Inst._CustomStartWave = _CurrentWave;
+        GameManager.s_Inst._PlayedTime = _PlayedTime;
+        _IsRestoring = true;
+    }
+
+    // 스테이지 맵이 올라온 뒤 : 성문 HP, MP, 타워
+    void Update()
+    {
+        GameManager GameMgr = GameManager.s_Inst;
+        if (!_IsRestoring || null == GameMgr || !GameMgr._StageLoaded)
+        {
+            return;
+        }
+
+        GameMgr._MonsterMgr._CurrDefenceHP = _GateHP;
+        GameMgr._PlayerScript._Stat._CurrMp = _PlayerMp;
+
+        // TowerManager.PlaceTower 와 같지만 저장된 레벨로
+        TowerManager TowerMgr = GameMgr._TowerMgr;
+        foreach (cContinueTower Tower in _Towers)
+        {
+            TowerStat Stat = TowerMgr.GetTowerStat(Tower._Type, Tower._Level - 1);
+            GameObject TowerObj = (null == Stat) ? null : TowerMgr._TowerCache.CloneObject(Stat._NameE);
+            if (null == TowerObj)
+            {
+                cUtility.Error("ContinueObject::Update - No Tower ", Tower._Type.ToString(), " Lv", Tower._Level.ToString());
+                continue;
+            }
+
+            TowerAI NewTower = TowerObj.AddComponent(typeof(TowerAI)) as TowerAI;
+            if (!NewTower.Initialize(Stat, Tower._Type, new Vector3(Tower._PlaceX, 0.0f, Tower._PlaceZ)))
+            {
+                GameObject.Destroy(TowerObj);
+                continue;
+            }
+
+            NewTower._TowerID = TowerMgr.GetNewTowerID();
+            NewTower._KillCount = Tower._KillCount;
+            TowerMgr._mapPlacedTower.Add(NewTower._TowerID, NewTower);
+        }
+
+        Destroy(gameObject);
     }
 
     public bool IsExistData()

@@ -4,7 +4,6 @@ using UnityEngine;
 public class MonsterAI : MonoBehaviour
 {
     public int              _ID;
-    public int              _MobSet;
     public eMonsterState    _eState;
     public Transform        _Trans;
     public MonsterListDataSetEntity _Data;
@@ -44,7 +43,6 @@ public class MonsterAI : MonoBehaviour
     public bool Initialize(int ID, int MobSet, cWayPointData Way, MonsterWave Wave, MonsterListDataSetEntity Data)
     {
         _ID = ID;
-        _MobSet = MobSet;
         _Data = Data;
         _Trans = transform;
 

@@ -9,11 +9,12 @@ public class StageUI : Screen2D
 	public static GameObject			s_STAGEBUTTON_RES;
 	public static GameObject[]			s_RANK_RES;
 
+	// 버튼 위치는 페이지 (StageSelecUIManager.s_STAGESCREEN_STARTPOS) 기준 : 한 줄에 4 개씩 두 줄
 	public static int					s_STAGEBUTTON_ROWCOUNT		= 4;
-	public static Vector3				s_STAGEBUTTON_STARTPOS		= new Vector3( -300.0f, 60.0f, 0.0f );
-	public static Vector3				s_STAGEBUTTON_DIFFPOS		= new Vector3( 200.0f, -120.0f, 0.0f );
-	public static Vector3				s_RANK_STARTPOS				= new Vector3( -30.0f, -40.0f, -1.0f );
-	public static Vector3				s_RANK_DIFFPOS				= new Vector3( 30.0f, 0.0f, 0.0f );
+	public static Vector3				s_STAGEBUTTON_STARTPOS		= new Vector3( -876.0f, -264.0f, 0.0f );
+	public static Vector3				s_STAGEBUTTON_DIFFPOS		= new Vector3( 200.0f, -80.0f, 0.0f );
+	public static Vector3				s_RANK_STARTPOS				= new Vector3( -15.0f, -20.0f, -1.0f );
+	public static Vector3				s_RANK_DIFFPOS				= new Vector3( 15.0f, 0.0f, 0.0f );
 	public static string				s_STAGENAME_IDENTIFIER		= "_";
 
 	public int							_Episode;
