@@ -21,7 +21,6 @@ public class GamePlayUIManager : Screen2DManager
         s_Inst = null;
     }
 
-    // 파트마다 Init 하나씩
     public void Start()
     {
         Launch();
@@ -84,7 +83,6 @@ public class GamePlayUIManager : Screen2DManager
         cUtility.EnableRender(_FailedScreen.transform, false);
     }
 
-    // 매 프레임 HUD 값 갱신
     void UpdateHUD()
     {
         GameManager GameMgr = GameManager.s_Inst;
@@ -188,6 +186,7 @@ public class GamePlayUIManager : Screen2DManager
     protected void OnBackToStageSelect(EVREBEXEvent e)
     {
         Time.timeScale = 1.0f;
+        GameManager.s_Inst._GameSpeed = 1.0f;
         Application.LoadLevel(s_STAGESELECT_SCENE);
     }
     #endregion

@@ -10,7 +10,6 @@ public class MonsterInfoUI : MonoBehaviour
     public static string s_STRING_HP = "HP ";
     public static string s_STRING_RESIST = "Elec {0:0}  Fire {1:0}  Ice {2:0}  Wind {3:0}";
 
-    // 이름, HP, 저항 표시
     public void SetMonsterInfomation(MonsterAI Monster)
     {
         if (eLanguage.Korea == GamePlayUIManager.s_Inst._eLanguage)

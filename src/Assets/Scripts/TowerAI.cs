@@ -42,7 +42,6 @@ public class TowerAI : MonoBehaviour
     public Transform    _Trans;
     public cTowerBase   _Base;
 
-    public eTowerState  _eState;
     public int          _TargetID = -1;                 // 공격중인 몬스터 ID
     public float        _NextAttackTime;
     public string       _DamageEffect;                  // 속성별 피격 이펙트 (TowerManager 가 읽어둔 것)
@@ -95,7 +94,6 @@ public class TowerAI : MonoBehaviour
         AddSound(Stat._SellSound);
         AddSound(Stat._UpgradeSound);
 
-        _eState = eTowerState.Idle;
         _TargetID = -1;
         _NextAttackTime = Time.time;
 
@@ -105,7 +103,6 @@ public class TowerAI : MonoBehaviour
     // 업그레이드로 버려지거나 다시 초기화 되기 전에 불림
     public void Clear()
     {
-        _eState = eTowerState.Idle;
         _TargetID = -1;
         _Base = null;
     }
@@ -124,11 +121,9 @@ public class TowerAI : MonoBehaviour
         MonsterAI Target = FindTarget(MonMgr);
         if (null == Target)
         {
-            _eState = eTowerState.Idle;
             return;
         }
 
-        _eState = eTowerState.Attack;
         if (_NextAttackTime > Time.time)
         {
             return;

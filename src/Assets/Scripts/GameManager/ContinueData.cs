@@ -35,7 +35,6 @@ public class ContinueData
         catch (Exception e)
         {
             cUtility.Error("ContinueData::Load(", FilePath, ") Failed! ", e.Message);
-            _strData = string.Empty;
             return false;
         }
 
@@ -43,7 +42,7 @@ public class ContinueData
     }
 
     // 빈 문자열이면 이어하기 파일을 지운다
-    public bool Save(string Data)
+    public void Save(string Data)
     {
         string FilePath = GetFilePath();
 
@@ -56,7 +55,7 @@ public class ContinueData
                     File.Delete(FilePath);
                 }
                 _strData = string.Empty;
-                return true;
+                return;
             }
 
             Directory.CreateDirectory(Application.persistentDataPath);
@@ -65,11 +64,10 @@ public class ContinueData
         catch (Exception e)
         {
             cUtility.Error("ContinueData::Save(", FilePath, ") Failed! ", e.Message);
-            return false;
+            return;
         }
 
         _strData = Data;
-        return true;
     }
 
     string GetFilePath()

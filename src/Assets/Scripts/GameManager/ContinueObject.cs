@@ -181,13 +181,13 @@ public class ContinueObject : MonoBehaviour
     }
 
     // 잘못된 문자열이면 데이터 없음 (IsExistData false)
-    public bool RestoreFromLoadedString(string Data)
+    public void RestoreFromLoadedString(string Data)
     {
         ClearData();
 
         if (cUtility.IsEmptyString(Data) || 0 >= Data.Trim().Length)
         {
-            return false;
+            return;
         }
 
         try
@@ -201,20 +201,21 @@ public class ContinueObject : MonoBehaviour
                 throw new FormatException("game value count " + Values.Length.ToString());
             }
 
-            int Episode = int.Parse(Values[0], Inv);
-            int Stage = int.Parse(Values[1], Inv);
+            // 실패하면 catch 의 ClearData 가 지운다
+            _Episode = int.Parse(Values[0], Inv);
+            _Stage = int.Parse(Values[1], Inv);
             int Difficulty = int.Parse(Values[2], Inv);
-            if (0 >= Episode || 0 >= Stage || (int)eDIFFICULTY.Normal > Difficulty || (int)eDIFFICULTY.Hell < Difficulty)
+            if (0 >= _Episode || 0 >= _Stage || (int)eDIFFICULTY.Normal > Difficulty || (int)eDIFFICULTY.Hell < Difficulty)
             {
                 throw new FormatException("stage " + Sections[0]);
             }
+            _Difficulty = (eDIFFICULTY)Difficulty;
 
-            int CurrentWave = int.Parse(Values[3], Inv);
-            int GateHP = int.Parse(Values[4], Inv);
-            int PlayerMp = int.Parse(Values[5], Inv);
-            float PlayedTime = float.Parse(Values[6], NumberStyles.Float, Inv);
+            _CurrentWave = int.Parse(Values[3], Inv);
+            _GateHP = int.Parse(Values[4], Inv);
+            _PlayerMp = int.Parse(Values[5], Inv);
+            _PlayedTime = float.Parse(Values[6], NumberStyles.Float, Inv);
 
-            List<cContinueTower> Towers = new List<cContinueTower>();
             for (int ii = 1; Sections.Length > ii; ++ii)
             {
                 string[] TowerValues = Sections[ii].Split(s_VALUE_SEPARATOR);
@@ -235,26 +236,14 @@ public class ContinueObject : MonoBehaviour
                 Tower._PlaceX = int.Parse(TowerValues[2], Inv);
                 Tower._PlaceZ = int.Parse(TowerValues[3], Inv);
                 Tower._KillCount = int.Parse(TowerValues[4], Inv);
-                Towers.Add(Tower);
+                _Towers.Add(Tower);
             }
-
-            _Episode = Episode;
-            _Stage = Stage;
-            _Difficulty = (eDIFFICULTY)Difficulty;
-            _CurrentWave = CurrentWave;
-            _GateHP = GateHP;
-            _PlayerMp = PlayerMp;
-            _PlayedTime = PlayedTime;
-            _Towers = Towers;
         }
         catch (Exception e)
         {
             cUtility.Error("ContinueObject::RestoreFromLoadedString - Wrong Data! ", e.Message);
             ClearData();
-            return false;
         }
-
-        return true;
     }
 
     void ClearData()

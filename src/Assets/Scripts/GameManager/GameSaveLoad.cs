@@ -109,12 +109,6 @@ public class GameSaveLoad
 
     public bool Initialize(VersionData Version)
     {
-        if (null == Version)
-        {
-            cUtility.Error("GameSaveLoad::Initialize - VersionData is null!");
-            return false;
-        }
-
         _VersionData = Version;
         _SaveData = new SaveData();
         _SaveRankData = new SaveRankData();
@@ -130,7 +124,7 @@ public class GameSaveLoad
 
         bool IsLoaded = true;
 
-        if (ReadXML(s_SAVEDATA_FILENAME, out Save) && null != Save._Entity)
+        if (ReadXML(s_SAVEDATA_FILENAME, out Save))
         {
             _SaveData = Save;
         }
@@ -139,12 +133,8 @@ public class GameSaveLoad
             IsLoaded = false;
         }
 
-        if (ReadXML(s_SAVERANKDATA_FILENAME, out SaveRank) && null != SaveRank._Entity)
+        if (ReadXML(s_SAVERANKDATA_FILENAME, out SaveRank))
         {
-            if (null == SaveRank._Entity._Clears)
-            {
-                SaveRank._Entity._Clears = new List<SaveRankStageEntity>();
-            }
             _SaveRankData = SaveRank;
         }
         else
@@ -188,11 +178,7 @@ public class GameSaveLoad
     public void UpdateLanguageData(ResourceData Resource, eLanguage Language)
     {
         _SaveData._Entity._Language = (int)Language;
-
-        if (null != Resource)
-        {
-            Resource._eLanguage = Language;
-        }
+        Resource._eLanguage = Language;
     }
 
     public void UpdateSelectStageData(int Episode, int Stage, eDIFFICULTY Difficulty)
@@ -305,12 +291,6 @@ public class GameSaveLoad
         {
             cUtility.Error("GameSaveLoad::ReadXML(", FilePath, ") Failed! ", e.Message);
             Data = null;
-            return false;
-        }
-
-        if (null == Data)
-        {
-            cUtility.Error("GameSaveLoad::ReadXML(", FilePath, ") Failed! Empty Data");
             return false;
         }
 

@@ -5,8 +5,6 @@ public class MonsterWave
 {
     public static int s_MOBSET_COUNT = 3;
 
-    public int _WaveNum;
-
     // 웨이브 보정치
     public float _HPFactor;
     public float _SpeedFactor;
@@ -30,7 +28,7 @@ public class MonsterWave
 
     public bool Initialize(WaveListDataSetEntity Data)
     {
-        return InitializeData(Data.cWave, Data.cHPFactor, Data.cSpeedFactor, Data.cMPFactor,
+        return InitializeData(Data.cHPFactor, Data.cSpeedFactor, Data.cMPFactor,
                               Data.cElecResistFactor, Data.cIceResistFactor, Data.cFireResistFactor, Data.cWindResistFactor,
                               Data.cExpFactor, Data.cSkillGageFactor,
                               new string[] { Data.cMob1, Data.cMob2, Data.cMob3 },
@@ -40,7 +38,7 @@ public class MonsterWave
 
     public bool InitializeHard(WaveList_HardDataSetEntity Data)
     {
-        return InitializeData(Data.cWave, Data.cHPFactor, Data.cSpeedFactor, Data.cMPFactor,
+        return InitializeData(Data.cHPFactor, Data.cSpeedFactor, Data.cMPFactor,
                               Data.cElecResistFactor, Data.cIceResistFactor, Data.cFireResistFactor, Data.cWindResistFactor,
                               Data.cExpFactor, Data.cSkillGageFactor,
                               new string[] { Data.cMob1, Data.cMob2, Data.cMob3 },
@@ -50,7 +48,7 @@ public class MonsterWave
 
     public bool InitializeHell(WaveList_HellDataSetEntity Data)
     {
-        return InitializeData(Data.cWave, Data.cHPFactor, Data.cSpeedFactor, Data.cMPFactor,
+        return InitializeData(Data.cHPFactor, Data.cSpeedFactor, Data.cMPFactor,
                               Data.cElecResistFactor, Data.cIceResistFactor, Data.cFireResistFactor, Data.cWindResistFactor,
                               Data.cExpFactor, Data.cSkillGageFactor,
                               new string[] { Data.cMob1, Data.cMob2, Data.cMob3 },
@@ -90,12 +88,10 @@ public class MonsterWave
         }
     }
 
-    private bool InitializeData(string Wave, string HPFactor, string SpeedFactor, string MPFactor,
+    private bool InitializeData(string HPFactor, string SpeedFactor, string MPFactor,
                                 string ElecResistFactor, string IceResistFactor, string FireResistFactor, string WindResistFactor,
                                 string ExpFactor, string SkillGageFactor, string[] Mob, string[] Count, string[] Interval)
     {
-        _WaveNum = (int)double.Parse(Wave);
-
         _HPFactor = (float)double.Parse(HPFactor);
         _SpeedFactor = (float)double.Parse(SpeedFactor);
         _MPFactor = (float)double.Parse(MPFactor);
