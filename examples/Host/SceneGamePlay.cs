@@ -42,9 +42,13 @@ public static partial class Scenes
         Screen2D hud = Obj("HUD", uiRoot, typeof(Screen2D)).GetComponent<Screen2D>();
         ui._default = hud;
         Text("txtWave", hud.transform, -380f, 220f);
+        Text("txtNextWave", hud.transform, -380f, 200f);
         Text("txtGateHP", hud.transform, -380f, 180f);
+        Text("txtLevel", hud.transform, -380f, 160f);
         Text("txtExp", hud.transform, -380f, 140f);
         Text("txtMP", hud.transform, -380f, 120f);
+        Text("txtSP", hud.transform, -380f, 100f);
+        Text("txtSG", hud.transform, -380f, 80f);
         ui._txtWaveNum = Text("_txtWaveNum", hud.transform, -280f, 220f);
         ui._txtNextWaveTime = Text("_txtNextWaveTime", hud.transform, -280f, 200f);
         ui._txtGateHPNum = Text("_txtGateHPNum", hud.transform, -280f, 180f);
@@ -58,6 +62,7 @@ public static partial class Scenes
 
         ui._ClearScreen = Obj("ClearScreen", uiRoot, typeof(Screen2D)).GetComponent<Screen2D>();
         Text("txtClear", ui._ClearScreen.transform, 0f, 60f);
+        Text("txtRank", ui._ClearScreen.transform, -60f, 20f);
         ui._txtRankNum = Text("_txtRankNum", ui._ClearScreen.transform, 0f, 20f);
         ui._btnClearOK = Button("_btnClearOK", ui._ClearScreen.transform, 0f, -60f);
 

@@ -1,6 +1,5 @@
 // The plain stand-in for the Unity engine (not the engine itself; nothing is drawn): Animation holds clips by
 // name; a played clip counts as playing until it has run its length (time advances with Time.time * speed).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -21,8 +20,8 @@ namespace UnityEngine
             this.clip = clip;
         }
 
-        public string name { get; set; }
-        public AnimationClip clip { get; private set; }
+        public string name { get; }
+        public AnimationClip clip { get; }
         public float length { get { return clip.length; } }
 
         public float time
@@ -46,17 +45,15 @@ namespace UnityEngine
         }
     }
 
-    public sealed class Animation : Behaviour, IEnumerable
+    public sealed class Animation : Component
     {
         List<AnimationState> _States = new List<AnimationState>();
 
-        public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
+        public bool playAutomatically { set { } }
 
         public AnimationState this[string name] { get { return _States.Find(s => s.name == name); } }
         public int GetClipCount() { return _States.Count; }
         public AnimationClip GetClip(string name) { return this[name]?.clip; }
-        public IEnumerator GetEnumerator() { return _States.ToArray().GetEnumerator(); }
 
         public void AddClip(AnimationClip clip, string newName)
         {
@@ -64,18 +61,15 @@ namespace UnityEngine
             _States.Add(new AnimationState(newName, clip));
         }
 
-        public bool isPlaying { get { return _States.Exists(s => s.Running); } }
         public bool IsPlaying(string name) { AnimationState s = this[name]; return null != s && s.Running; }
 
-        public bool Play() { return null != (object)clip && Play(clip.name); }
-
         // As in Unity, a clip that is already playing goes on without rewinding; the others stop.
-        public bool Play(string animation)
+        public void CrossFade(string animation)
         {
             AnimationState target = this[animation];
             if (null == target)
             {
-                return false;
+                return;
             }
             foreach (AnimationState s in _States)
             {
@@ -88,13 +82,9 @@ namespace UnityEngine
             {
                 target.Run(true);
             }
-            return true;
         }
 
-        public void CrossFade(string animation) { Play(animation); }
-        public void CrossFade(string animation, float fadeLength) { Play(animation); }
         public void Stop() { _States.ForEach(s => s.Run(false)); }
-        public void Stop(string name) { this[name]?.Run(false); }
 
         internal override void OnCloned()
         {

@@ -13,12 +13,11 @@ namespace UnityEngine
         static string s_PersistentDataPath;
 
         // Host: set by Quit() and OpenURL().
-        public static bool QuitRequested { get; set; }
-        public static string OpenedURL { get; set; }
+        public static bool QuitRequested { get; private set; }
+        public static string OpenedURL { get; private set; }
 
         public static string loadedLevelName { get; private set; }
         public static int loadedLevel { get { return s_LevelNames.IndexOf(loadedLevelName); } }
-        public static bool isEditor { get { return false; } }
 
         // Host: settable; by default a folder under the system's temp folder.
         public static string persistentDataPath
@@ -63,9 +62,6 @@ namespace UnityEngine
     {
         // Host and tests: every LogError message since the last EngineLoop.Reset.
         public static List<string> Errors { get; } = new List<string>();
-
-        public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
 
         public static void LogError(object message)
         {

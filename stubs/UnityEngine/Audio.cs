@@ -1,7 +1,5 @@
 // The plain stand-in for the Unity engine (not the engine itself; nothing is drawn or heard): an AudioSource
 // "plays" for its clip's length in real time (Time.realtimeSinceStartup).
-using System;
-
 namespace UnityEngine
 {
     public sealed class AudioClip : Object
@@ -12,29 +10,20 @@ namespace UnityEngine
             this.length = length;
         }
 
-        public float length { get; private set; }
+        public float length { get; }
     }
 
-    public sealed class AudioSource : Behaviour
+    public sealed class AudioSource : Component
     {
         bool _Playing;
-        float _PlayEnd, _OneShotEnd;
+        float _PlayEnd;
 
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
-        public bool playOnAwake { get; set; } = true;
-        public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool mute { get; set; }
+        public bool playOnAwake { set { } }
+        public float volume { set { } }
 
-        public bool isPlaying
-        {
-            get
-            {
-                float now = Time.realtimeSinceStartup;
-                return (_Playing && (loop || now < _PlayEnd)) || now < _OneShotEnd;
-            }
-        }
+        public bool isPlaying { get { return _Playing && (loop || Time.realtimeSinceStartup < _PlayEnd); } }
 
         public void Play()
         {
@@ -42,19 +31,7 @@ namespace UnityEngine
             _PlayEnd = Time.realtimeSinceStartup + (_Playing ? clip.length : 0f);
         }
 
-        public void Stop()
-        {
-            _Playing = false;
-            _OneShotEnd = 0f;
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-        {
-            if (null != (object)clip)
-            {
-                _OneShotEnd = Math.Max(_OneShotEnd, Time.realtimeSinceStartup + clip.length);
-            }
-        }
+        public void Stop() { _Playing = false; }
 
         internal override void OnCloned() { Stop(); }
     }

@@ -5,35 +5,26 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public sealed class Camera : Behaviour
+    public sealed class Camera : Component
     {
         static readonly List<Camera> s_All = new List<Camera>();
-
-        float _Aspect = -1f;
 
         Camera() { s_All.Add(this); }
 
         public float fieldOfView { get; set; } = 60f;     // vertical, degrees
-        public float fov { get { return fieldOfView; } set { fieldOfView = value; } }
+        public float fov { set { fieldOfView = value; } }
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;  // half the height, world units
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public float aspect { get { return 0f < _Aspect ? _Aspect : (float)Screen.width / Screen.height; } set { _Aspect = value; } }
-        public void ResetAspect() { _Aspect = -1f; }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
+        public float nearClipPlane { get; } = 0.3f;
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
 
-        // The enabled cameras of active scene objects, in creation order.
+        // The cameras of active scene objects, in creation order.
         public static Camera[] allCameras
         {
             get
             {
                 s_All.RemoveAll(c => c._Destroyed);
-                return s_All.FindAll(c => c.enabled && c.gameObject.activeInHierarchy).ToArray();
+                return s_All.FindAll(c => c.gameObject.activeInHierarchy).ToArray();
             }
         }
 
@@ -54,11 +45,6 @@ namespace UnityEngine
             Quaternion rot = transform.rotation;
             Vector3 dir = LocalFromScreen(position, 1f) - LocalFromScreen(position, 0f);
             return new Ray(transform.position + rot * LocalFromScreen(position, nearClipPlane), rot * dir);
-        }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            return transform.position + transform.rotation * LocalFromScreen(position, position.z);
         }
 
         // z is the depth along the camera's forward.

@@ -1,8 +1,7 @@
 // The plain stand-in for the Unity engine (not the engine itself; nothing is drawn): the frame loop that the
-// Unity player would run (Start, Update, coroutines, LateUpdate, OnGUI, then Destroy and level loads at the end
-// of the frame), Time, and coroutines. Scripts' messages are found by name, as Unity does.
+// Unity player would run (Start, Update, LateUpdate, OnGUI, then Destroy and level loads at the end of the
+// frame) and Time. Scripts' messages are found by name, as Unity does.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -15,70 +14,24 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup { get; internal set; }
-        public static int frameCount { get; internal set; }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
-        internal readonly float _Seconds;
-        public WaitForSeconds(float seconds) { _Seconds = seconds; }
-    }
-
-    public sealed class Coroutine : YieldInstruction
-    {
-        readonly IEnumerator _Routine;
-        float _WaitUntil;
-        Coroutine _WaitFor;
-        int _Frame;
-        internal bool _Done;
-
-        internal Coroutine(IEnumerator routine) { _Routine = routine; }
-
-        // Resumed at most once a frame, after its wait is over.
-        internal bool Ready
-        {
-            get { return !_Done && _Frame < Time.frameCount && Time.time >= _WaitUntil && (null == _WaitFor || _WaitFor._Done); }
-        }
-
-        internal void Advance()
-        {
-            _Frame = Time.frameCount;
-            _WaitFor = null;
-            try
-            {
-                if (!_Routine.MoveNext())
-                {
-                    _Done = true;
-                    return;
-                }
-            }
-            catch (Exception e)
-            {
-                _Done = true;
-                Debug.LogError(e.ToString());
-                return;
-            }
-            if (_Routine.Current is WaitForSeconds wait)
-            {
-                _WaitUntil = Time.time + wait._Seconds;
-            }
-            _WaitFor = _Routine.Current as Coroutine;
-        }
+        public WaitForSeconds(float seconds) { }
     }
 
     public static class EngineLoop
     {
         internal static readonly List<GameObject> s_Objects = new List<GameObject>();
-        internal static readonly List<KeyValuePair<Object, float>> s_PendingDestroy = new List<KeyValuePair<Object, float>>();
+        internal static readonly List<Object> s_PendingDestroy = new List<Object>();
         static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
 
         // Host: builds a scene's objects; called with the scene name by LoadLevel, LoadLevelAdditive and LoadScene.
         public static Action<string> SceneBuilder { get; set; }
 
         // Host: the folder that Resources.Load reads.
-        public static string ResourcesPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Assets", "Resources");
+        public static string ResourcesPath { get; } = Path.Combine(AppContext.BaseDirectory, "Assets", "Resources");
 
         // Host: every live scene object.
         public static IEnumerable<GameObject> Objects { get { return s_Objects.ToArray(); } }
@@ -103,22 +56,18 @@ namespace UnityEngine
             Debug.Errors.Clear();
             Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0f;
             Time.timeScale = 1f;
-            Time.frameCount = 0;
-            Screen.SetResolution(800, 480, true);
-            Screen.orientation = ScreenOrientation.LandscapeLeft;
         }
 
         // Host: an immediate LoadLevel.
         public static void LoadScene(string name)
         {
-            FlushDestroys(true);
+            FlushDestroys();
             Load(name, false);
         }
 
         // Host: one frame of dt seconds (scaled by Time.timeScale for Time.time and Time.deltaTime).
         public static void Step(float dt = 1f / 30f)
         {
-            Time.frameCount++;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += dt;
@@ -128,13 +77,7 @@ namespace UnityEngine
             {
                 if (go.activeInHierarchy)
                 {
-                    foreach (Component comp in go._Components.ToArray())
-                    {
-                        if (comp is MonoBehaviour mb)
-                        {
-                            scripts.Add(mb);
-                        }
-                    }
+                    scripts.AddRange(go.GetComponents<MonoBehaviour>());
                 }
             }
             foreach (MonoBehaviour mb in scripts)
@@ -146,18 +89,11 @@ namespace UnityEngine
                 }
             }
             Pass(scripts, "Update");
-            foreach (MonoBehaviour mb in scripts)
-            {
-                if (!mb._Destroyed && mb.gameObject.activeInHierarchy)
-                {
-                    mb.RunCoroutines();
-                }
-            }
             Pass(scripts, "LateUpdate");
             GUI.Texts.Clear();
             Pass(scripts, "OnGUI");
 
-            FlushDestroys(false);
+            FlushDestroys();
             KeyValuePair<string, bool>[] loads = Application.s_PendingLoads.ToArray();
             Application.s_PendingLoads.Clear();
             foreach (KeyValuePair<string, bool> load in loads)
@@ -168,7 +104,7 @@ namespace UnityEngine
             GUI.EndFrame();
         }
 
-        static bool Live(MonoBehaviour mb) { return !mb._Destroyed && mb.enabled && mb.gameObject.activeInHierarchy; }
+        static bool Live(MonoBehaviour mb) { return !mb._Destroyed && mb.gameObject.activeInHierarchy; }
 
         static void Pass(List<MonoBehaviour> scripts, string message)
         {
@@ -181,13 +117,13 @@ namespace UnityEngine
             }
         }
 
-        static void FlushDestroys(bool all)
+        static void FlushDestroys()
         {
-            KeyValuePair<Object, float>[] due = s_PendingDestroy.FindAll(p => all || p.Value <= Time.time).ToArray();
-            s_PendingDestroy.RemoveAll(p => all || p.Value <= Time.time);
-            foreach (KeyValuePair<Object, float> p in due)
+            Object[] due = s_PendingDestroy.ToArray();
+            s_PendingDestroy.Clear();
+            foreach (Object obj in due)
             {
-                Object.DestroyNow(p.Key);
+                Object.DestroyNow(obj);
             }
         }
 
@@ -227,7 +163,7 @@ namespace UnityEngine
         }
 
         // Calls a script's message if its class declares one (any visibility); an exception is logged and the
-        // frame goes on, as in Unity. A Start that returns IEnumerator runs as a coroutine.
+        // frame goes on, as in Unity.
         internal static void Send(MonoBehaviour mb, string message, params object[] args)
         {
             MethodInfo method = FindMethod(mb.GetType(), message, args.Length);
@@ -237,11 +173,7 @@ namespace UnityEngine
             }
             try
             {
-                object result = method.Invoke(mb, args);
-                if (result is IEnumerator routine)
-                {
-                    mb.StartCoroutine(routine);
-                }
+                method.Invoke(mb, args);
             }
             catch (Exception e)
             {

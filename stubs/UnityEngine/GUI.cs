@@ -4,24 +4,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+    public enum ScreenOrientation { LandscapeLeft = 3 }
 
     public static class Screen
     {
-        public static int width { get; private set; } = 800;
-        public static int height { get; private set; } = 480;
+        public static int width { get; } = 800;
+        public static int height { get; } = 480;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static bool autorotateToPortrait { get; set; }
-        public static int sleepTimeout { get; set; }
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
     }
 
-    public sealed class GUISkin : Object { }
+    public sealed class GUISkin { }
 
     public static class GUI
     {
@@ -30,10 +22,7 @@ namespace UnityEngine
         // Host: the texts drawn by Box, Label and Button during the last frame's OnGUI.
         public static List<string> Texts { get; } = new List<string>();
 
-        public static GUISkin skin { get; set; } = new GUISkin();
-        public static Color color { get; set; } = Color.white;
-        public static bool enabled { get; set; } = true;
-        public static int depth { get; set; }
+        public static GUISkin skin { set { } }
 
         // Host: in the next frame, GUI.Button with this label returns true (once).
         public static void ClickLabel(string label) { s_Click = label; }
@@ -46,7 +35,7 @@ namespace UnityEngine
         public static bool Button(Rect position, string text)
         {
             Texts.Add(text);
-            if (!enabled || text != s_Click)
+            if (text != s_Click)
             {
                 return false;
             }
@@ -60,9 +49,6 @@ namespace UnityEngine
         {
             s_Click = null;
             Texts.Clear();
-            skin = new GUISkin();
-            color = Color.white;
-            enabled = true;
         }
     }
 }

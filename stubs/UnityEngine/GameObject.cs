@@ -1,17 +1,15 @@
 // The plain stand-in for the Unity engine (not the engine itself; nothing is drawn): GameObject, Component,
-// Behaviour and MonoBehaviour.
+// and MonoBehaviour.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
+    public enum PrimitiveType { Plane = 4 }
 
     public sealed class GameObject : Object
     {
         internal readonly List<Component> _Components = new List<Component>();
-        internal bool _ActiveSelf = true;
         internal bool _Template;        // a prefab loaded by Resources: kept out of the scene
         internal bool _DontDestroy;
         Transform _Transform;
@@ -19,17 +17,7 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, false) { }
-
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type type in components)
-            {
-                AddComponent(type);
-            }
-        }
 
         internal GameObject(string name, bool template)
         {
@@ -43,7 +31,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return _Transform; } }
-        public GameObject gameObject { get { return this; } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
@@ -51,21 +38,13 @@ namespace UnityEngine
         public Camera camera { get { return GetComponent<Camera>(); } }
         public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
-        public bool activeSelf { get { return _ActiveSelf; } }
-
         public bool activeInHierarchy
         {
             get
             {
                 Transform parent = _Transform._Parent;
-                return !_Template && !_Destroyed && _ActiveSelf && (null == (object)parent || parent.gameObject.activeInHierarchy);
+                return !_Template && !_Destroyed && (null == (object)parent || parent.gameObject.activeInHierarchy);
             }
-        }
-
-        public void SetActive(bool value)
-        {
-            _ActiveSelf = value;
-            AwakeTree();
         }
 
         // Awake for the components that have not had it, once their object is active (as Unity does).
@@ -99,12 +78,9 @@ namespace UnityEngine
         {
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                if (null == (object)GetComponent(req.m_Type0))
                 {
-                    if (null != needed && null == (object)GetComponent(needed))
-                    {
-                        AddComponent(needed);
-                    }
+                    AddComponent(req.m_Type0);
                 }
             }
             Component comp = CreateComponent(componentType);
@@ -134,34 +110,6 @@ namespace UnityEngine
             return _Components.FindAll(c => c is T).ConvertAll(c => (T)c).ToArray();
         }
 
-        public Component[] GetComponents(Type type) { return _Components.FindAll(type.IsInstanceOfType).ToArray(); }
-
-        public T GetComponentInChildren<T>() where T : Component
-        {
-            T[] all = GetComponentsInChildren<T>();
-            return 0 < all.Length ? all[0] : null;
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
-        {
-            List<T> found = new List<T>();
-            CollectInChildren(found, includeInactive);
-            return found.ToArray();
-        }
-
-        void CollectInChildren<T>(List<T> found, bool includeInactive) where T : Component
-        {
-            if (!includeInactive && !_ActiveSelf)
-            {
-                return;
-            }
-            found.AddRange(GetComponents<T>());
-            foreach (Transform child in _Transform._Children)
-            {
-                child.gameObject.CollectInChildren(found, includeInactive);
-            }
-        }
-
         public static GameObject Find(string name)
         {
             foreach (GameObject go in EngineLoop.s_Objects)
@@ -174,33 +122,11 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag)
-        {
-            return EngineLoop.s_Objects.Find(go => go.tag == tag && go.activeInHierarchy);
-        }
-
         public static GameObject CreatePrimitive(PrimitiveType type)
         {
             GameObject go = new GameObject(type.ToString());
             go.AddComponent<MeshRenderer>();
-            if (PrimitiveType.Sphere == type)
-            {
-                go.AddComponent<SphereCollider>();
-                return go;
-            }
-            BoxCollider box = go.AddComponent<BoxCollider>();
-            if (PrimitiveType.Plane == type)
-            {
-                box.size = new Vector3(10f, 0f, 10f);
-            }
-            else if (PrimitiveType.Quad == type)
-            {
-                box.size = new Vector3(1f, 1f, 0f);
-            }
-            else if (PrimitiveType.Cube != type)
-            {
-                box.size = new Vector3(1f, 2f, 1f);
-            }
+            go.AddComponent<BoxCollider>().size = new Vector3(10f, 0f, 10f);
             return go;
         }
     }
@@ -214,24 +140,14 @@ namespace UnityEngine
         public GameObject gameObject { get { return _GameObject; } }
         public Transform transform { get { return _GameObject.transform; } }
         public override string name { get { return _GameObject.name; } set { _GameObject.name = value; } }
-        public string tag { get { return _GameObject.tag; } set { _GameObject.tag = value; } }
 
         public Renderer renderer { get { return _GameObject.renderer; } }
         public Collider collider { get { return _GameObject.collider; } }
         public Animation animation { get { return _GameObject.animation; } }
         public AudioSource audio { get { return _GameObject.audio; } }
-        public Camera camera { get { return _GameObject.camera; } }
-        public ParticleEmitter particleEmitter { get { return _GameObject.particleEmitter; } }
 
         public T GetComponent<T>() where T : Component { return _GameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return _GameObject.GetComponent(type); }
-        public T[] GetComponents<T>() where T : Component { return _GameObject.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return _GameObject.GetComponents(type); }
-        public T GetComponentInChildren<T>() where T : Component { return _GameObject.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
-        {
-            return _GameObject.GetComponentsInChildren<T>(includeInactive);
-        }
 
         internal void Awaken()
         {
@@ -249,60 +165,5 @@ namespace UnityEngine
         internal virtual void OnCloned() { }
     }
 
-    public class Behaviour : Component
-    {
-        bool _Enabled = true;
-        public bool enabled { get { return _Enabled; } set { _Enabled = value; } }
-    }
-
-    public class MonoBehaviour : Behaviour
-    {
-        internal readonly List<Coroutine> _Coroutines = new List<Coroutine>();
-        internal readonly List<KeyValuePair<string, float>> _Invokes = new List<KeyValuePair<string, float>>();
-
-        // Runs the routine up to its first yield now; the frame loop resumes it after Update
-        // (null: next frame; WaitForSeconds: scaled time; a Coroutine: when that one has finished).
-        public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            Coroutine co = new Coroutine(routine);
-            co.Advance();
-            if (!co._Done)
-            {
-                _Coroutines.Add(co);
-            }
-            return co;
-        }
-
-        public void StopAllCoroutines()
-        {
-            _Coroutines.ForEach(co => co._Done = true);
-            _Coroutines.Clear();
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            _Invokes.Add(new KeyValuePair<string, float>(methodName, Time.time + time));
-        }
-
-        public void CancelInvoke() { _Invokes.Clear(); }
-
-        internal void RunCoroutines()
-        {
-            foreach (Coroutine co in _Coroutines.ToArray())
-            {
-                if (co.Ready)
-                {
-                    co.Advance();
-                }
-            }
-            _Coroutines.RemoveAll(co => co._Done);
-            foreach (KeyValuePair<string, float> call in _Invokes.ToArray())
-            {
-                if (call.Value <= Time.time && _Invokes.Remove(call))
-                {
-                    EngineLoop.Send(this, call.Key);
-                }
-            }
-        }
-    }
+    public class MonoBehaviour : Component { }
 }

@@ -4,21 +4,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3 }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Home = 278, Menu = 319
-    }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
+        public int fingerId { set { } }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -29,17 +23,8 @@ namespace UnityEngine
 
         public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
         public static int touchCount { get { return s_Touches.Length; } }
-        public static Touch GetTouch(int index) { return s_Touches[index]; }
-        public static bool multiTouchEnabled { get; set; } = true;
 
         public static bool GetKeyUp(KeyCode key) { return s_KeysUp.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetKey(KeyCode key) { return false; }
-
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
 
         public static void ResetInputAxes() { Clear(); }
 

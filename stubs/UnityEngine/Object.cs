@@ -11,14 +11,9 @@ namespace UnityEngine
     {
         static int s_NextID;
         int _InstanceID = ++s_NextID;
-        string _Name = string.Empty;
         internal bool _Destroyed;
 
-        public virtual string name { get { return _Name; } set { _Name = value; } }
-
-        public int GetInstanceID() { return _InstanceID; }
-
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+        public virtual string name { get; set; } = string.Empty;
 
         static bool IsNull(Object o) { return (object)o == null || o._Destroyed; }
 
@@ -40,9 +35,7 @@ namespace UnityEngine
             return Clone(original, true, position, rotation);
         }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj)
         {
             if (IsNull(obj))
             {
@@ -54,10 +47,8 @@ namespace UnityEngine
                 Debug.LogError("Destroying assets is not permitted to avoid data loss: " + obj.name);
                 return;
             }
-            EngineLoop.s_PendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+            EngineLoop.s_PendingDestroy.Add(obj);
         }
-
-        public static void DestroyImmediate(Object obj) { DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -92,10 +83,6 @@ namespace UnityEngine
                 comp._GameObject._Components.Remove(comp);
                 DestroyComponent(comp);
             }
-            else
-            {
-                obj._Destroyed = true;
-            }
         }
 
         static void DestroyTree(GameObject go)
@@ -127,15 +114,7 @@ namespace UnityEngine
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
-            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-            if (null == (object)src)
-            {
-                Object copy = (Object)original.MemberwiseClone();
-                copy._InstanceID = ++s_NextID;
-                copy._Name = original.name + "(Clone)";
-                return copy;
-            }
-
+            GameObject src = (GameObject)original;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject root = CloneTree(src, map);
             root.name = src.name + "(Clone)";
@@ -151,13 +130,12 @@ namespace UnityEngine
             root.transform.rotation = placed ? rotation : src.transform.rotation;
             root.transform.localScale = src.transform.localScale;
             root.AwakeTree();
-            return (Object)map[original];
+            return root;
         }
 
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
         {
             GameObject go = new GameObject(src.name);
-            go._ActiveSelf = src._ActiveSelf;
             go.layer = src.layer;
             go.tag = src.tag;
             map[src] = go;
@@ -188,7 +166,7 @@ namespace UnityEngine
         {
             for (Type t = from.GetType(); t != typeof(Object); t = t.BaseType)
             {
-                if (t == typeof(Component) || t == typeof(MonoBehaviour))
+                if (t == typeof(Component))
                 {
                     continue;
                 }
@@ -234,16 +212,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-            : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
     }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute { }
 }

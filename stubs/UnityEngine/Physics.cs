@@ -11,10 +11,6 @@ namespace UnityEngine
 
         static LayerMask()
         {
-            s_Names[0] = "Default";
-            s_Names[1] = "TransparentFX";
-            s_Names[2] = "Ignore Raycast";
-            s_Names[4] = "Water";
             s_Names[8] = "UI";
             s_Names[9] = "Ground";
             s_Names[10] = "Tower";
@@ -25,19 +21,17 @@ namespace UnityEngine
 
         int _Mask;
 
-        public int value { get { return _Mask; } set { _Mask = value; } }
+        public int value { get { return _Mask; } }
 
         public static implicit operator int(LayerMask mask) { return mask._Mask; }
         public static implicit operator LayerMask(int intVal) { return new LayerMask { _Mask = intVal }; }
 
         public static int NameToLayer(string layerName) { return Array.IndexOf(s_Names, layerName); }
-        public static string LayerToName(int layer) { return 0 <= layer && layer < 32 ? s_Names[layer] ?? string.Empty : string.Empty; }
     }
 
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; internal set; }
         public Transform transform { get { return null == (object)collider ? null : collider.transform; } }
@@ -46,21 +40,16 @@ namespace UnityEngine
     // A collider is a box: its object's world position plus the turned and scaled center, turned with the object.
     public class Collider : Component
     {
-        bool _Enabled = true;
-        public bool enabled { get { return _Enabled; } set { _Enabled = value; } }
-        public bool isTrigger { get; set; }
-
         internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
         internal virtual Vector3 LocalSize { get { return Vector3.one; } }
 
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
         {
             hitInfo = default(RaycastHit);
-            Quaternion rot = transform.rotation, inv = Quaternion.Inverse(rot);
+            Quaternion inv = Quaternion.Inverse(transform.rotation);
             Vector3 half = Vector3.Scale(transform.lossyScale, LocalSize) * 0.5f;
             Vector3 o = inv * (ray.origin - transform.TransformPoint(LocalCenter)), d = inv * ray.direction;
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-            Vector3 normal = Vector3.zero;
             for (int i = 0; i < 3; ++i)
             {
                 float h = Math.Abs(half[i]);
@@ -73,12 +62,7 @@ namespace UnityEngine
                     continue;
                 }
                 float t1 = (-h - o[i]) / d[i], t2 = (h - o[i]) / d[i];
-                if (Math.Min(t1, t2) > tmin)
-                {
-                    tmin = Math.Min(t1, t2);
-                    normal = Vector3.zero;
-                    normal[i] = d[i] > 0f ? -1f : 1f;
-                }
+                tmin = Math.Max(tmin, Math.Min(t1, t2));
                 tmax = Math.Min(tmax, Math.Max(t1, t2));
             }
             // As in Unity, a ray that starts inside the box does not hit it.
@@ -86,7 +70,7 @@ namespace UnityEngine
             {
                 return false;
             }
-            hitInfo = new RaycastHit { point = ray.GetPoint(tmin), normal = rot * normal, distance = tmin, collider = this };
+            hitInfo = new RaycastHit { point = ray.GetPoint(tmin), distance = tmin, collider = this };
             return true;
         }
     }
@@ -99,25 +83,12 @@ namespace UnityEngine
         internal override Vector3 LocalSize { get { return size; } }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        internal override Vector3 LocalCenter { get { return center; } }
-        internal override Vector3 LocalSize { get { return Vector3.one * (radius * 2f); } }
-    }
-
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    public enum CollisionFlags { None = 0 }
 
     public class CharacterController : Collider
     {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
         public Vector3 velocity { get; private set; }
-        public bool isGrounded { get { return true; } }
-        internal override Vector3 LocalCenter { get { return center; } }
-        internal override Vector3 LocalSize { get { return new Vector3(radius * 2f, Math.Max(height, radius * 2f), radius * 2f); } }
+        internal override Vector3 LocalSize { get { return new Vector3(1f, 2f, 1f); } }
 
         public CollisionFlags Move(Vector3 motion)
         {
@@ -130,7 +101,6 @@ namespace UnityEngine
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int AllLayers = -1;
 
         public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
@@ -154,12 +124,7 @@ namespace UnityEngine
             return 0 < hits.Length;
         }
 
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return RaycastAll(new Ray(origin, direction), distance, layerMask);
-        }
-
-        // Every enabled collider of the active scene objects on the mask's layers, nearest first.
+        // Every collider of the active scene objects on the mask's layers, nearest first.
         public static RaycastHit[] RaycastAll(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
             List<RaycastHit> hits = new List<RaycastHit>();
@@ -171,7 +136,7 @@ namespace UnityEngine
                 }
                 foreach (Component comp in go._Components)
                 {
-                    if (comp is Collider col && col.enabled && !col._Destroyed && col.Raycast(ray, out RaycastHit hit, distance))
+                    if (comp is Collider col && !col._Destroyed && col.Raycast(ray, out RaycastHit hit, distance))
                     {
                         hits.Add(hit);
                     }

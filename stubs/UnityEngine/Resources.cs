@@ -1,5 +1,5 @@
 // The plain stand-in for the Unity engine (not the engine itself; nothing is drawn): Resources.Load reads
-// EngineLoop.ResourcesPath: .xml/.txt as TextAsset, .prefab placeholders as GameObject templates, sound
+// EngineLoop.ResourcesPath: .xml as TextAsset, .prefab placeholders as GameObject templates, sound
 // placeholders as AudioClip, images as Texture; null where there is no file.
 using System;
 using System.Collections.Generic;
@@ -12,17 +12,14 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; internal set; } = string.Empty;
-        public override string ToString() { return text; }
     }
 
     public static class Resources
     {
         static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
-        static readonly string[] s_Extensions = { ".prefab", ".xml", ".txt", ".wav", ".ogg", ".mp3", ".png", ".jpg" };
+        static readonly string[] s_Extensions = { ".prefab", ".xml", ".wav", ".png" };
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-
-        public static Object Load(string path, Type systemTypeInstance)
+        public static Object Load(string path)
         {
             foreach (string ext in s_Extensions)
             {
@@ -35,10 +32,7 @@ namespace UnityEngine
                 {
                     s_Cache[file] = asset = LoadFile(file, ext, Path.GetFileName(path));
                 }
-                if (systemTypeInstance.IsInstanceOfType(asset))
-                {
-                    return asset;
-                }
+                return asset;
             }
             return null;
         }
@@ -51,18 +45,11 @@ namespace UnityEngine
                 case ".prefab":
                     return LoadPrefab(text, name);
                 case ".xml":
-                case ".txt":
                     return new TextAsset { name = name, text = text };
                 case ".png":
-                case ".jpg":
-                    return new Texture2D { name = name };
+                    return new Texture { name = name };
                 default:
-                    float length;
-                    if (!float.TryParse(text.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out length))
-                    {
-                        length = 1f;
-                    }
-                    return new AudioClip(name, length);
+                    return new AudioClip(name, ParseFloat(text));
             }
         }
 
@@ -91,7 +78,6 @@ namespace UnityEngine
                     case "clip":
                         Animation anim = target.animation ?? target.AddComponent<Animation>();
                         anim.AddClip(new AnimationClip { name = words[1], length = ParseFloat(words[2]) }, words[1]);
-                        anim.clip = anim.clip ?? anim.GetClip(words[1]);
                         break;
                     case "layer":
                         target.layer = LayerMask.NameToLayer(words[1]);
@@ -132,7 +118,7 @@ namespace UnityEngine
                 {
                     Debug.LogError("Resources: no component type " + typeName);
                 }
-                else if (type != typeof(Transform))
+                else
                 {
                     target.AddComponent(type);
                 }

@@ -5,9 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World = 0, Self = 1 }
-
-    public sealed class Transform : Component, IEnumerable
+    public sealed class Transform : Component
     {
         internal Vector3 _LocalPosition = Vector3.zero;
         internal Quaternion _LocalRotation = Quaternion.identity;
@@ -18,9 +16,7 @@ namespace UnityEngine
         Transform() { }
 
         public Vector3 localPosition { get { return _LocalPosition; } set { _LocalPosition = value; } }
-        public Quaternion localRotation { get { return _LocalRotation; } set { _LocalRotation = value; } }
         public Vector3 localScale { get { return _LocalScale; } set { _LocalScale = value; } }
-        public Vector3 localEulerAngles { get { return _LocalRotation.eulerAngles; } set { _LocalRotation = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -34,49 +30,42 @@ namespace UnityEngine
             set { _LocalRotation = null == (object)_Parent ? value : Quaternion.Inverse(_Parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
         // Ignores the skew that a rotated parent with a non-uniform scale would give.
         public Vector3 lossyScale
         {
             get { return null == (object)_Parent ? _LocalScale : Vector3.Scale(_Parent.lossyScale, _LocalScale); }
         }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         // Setting the parent keeps the world position, rotation and scale, as Unity's parent setter does.
-        public Transform parent { get { return _Parent; } set { SetParent(value, true); } }
-
-        public void SetParent(Transform newParent, bool worldPositionStays = true)
+        public Transform parent
         {
-            Vector3 pos = position, scale = lossyScale;
-            Quaternion rot = rotation;
-            if (null != (object)_Parent)
+            get { return _Parent; }
+            set
             {
-                _Parent._Children.Remove(this);
-            }
-            _Parent = newParent;
-            if (null != (object)newParent)
-            {
-                newParent._Children.Add(this);
-            }
-            if (worldPositionStays)
-            {
+                Vector3 pos = position, scale = lossyScale;
+                Quaternion rot = rotation;
+                if (null != (object)_Parent)
+                {
+                    _Parent._Children.Remove(this);
+                }
+                _Parent = value;
+                if (null != (object)value)
+                {
+                    value._Children.Add(this);
+                }
                 position = pos;
                 rotation = rot;
-                Vector3 ps = null == (object)newParent ? Vector3.one : newParent.lossyScale;
+                Vector3 ps = null == (object)value ? Vector3.one : value.lossyScale;
                 _LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+                gameObject.AwakeTree();
             }
-            gameObject.AwakeTree();
         }
 
         static float Div(float a, float b) { return 0f == b ? 0f : a / b; }
 
-        public Transform root { get { return null == (object)_Parent ? this : _Parent.root; } }
         public int childCount { get { return _Children.Count; } }
-        public Transform GetChild(int index) { return _Children[index]; }
         public IEnumerator GetEnumerator() { return _Children.ToArray().GetEnumerator(); }
 
         // A direct child by name, or a path of names "A/B".
@@ -96,11 +85,6 @@ namespace UnityEngine
 
         public Transform FindChild(string name) { return Find(name); }
 
-        public bool IsChildOf(Transform other)
-        {
-            return this == other || (null != (object)_Parent && _Parent.IsChildOf(other));
-        }
-
         public Vector3 TransformPoint(Vector3 p)
         {
             p = _LocalRotation * Vector3.Scale(_LocalScale, p) + _LocalPosition;
@@ -117,47 +101,12 @@ namespace UnityEngine
             return new Vector3(Div(p.x, _LocalScale.x), Div(p.y, _LocalScale.y), Div(p.z, _LocalScale.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
+        public void LookAt(Transform target)
         {
-            position += Space.Self == relativeTo ? rotation * translation : translation;
-        }
-
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-
-        public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
-        {
-            Quaternion q = Quaternion.Euler(eulerAngles);
-            if (Space.Self == relativeTo)
-            {
-                _LocalRotation = _LocalRotation * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
-        }
-
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            rotation = Space.Self == relativeTo ? rotation * q : q * rotation;
-        }
-
-        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-        public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
-        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-        {
-            Vector3 dir = worldPosition - position;
+            Vector3 dir = target.position - position;
             if (dir.sqrMagnitude > 1e-12f)
             {
-                rotation = Quaternion.LookRotation(dir, worldUp);
+                rotation = Quaternion.LookRotation(dir, Vector3.up);
             }
         }
     }
