@@ -56,7 +56,7 @@ public static partial class Scenes
         obj.layer = LayerMask.NameToLayer("UI");
         obj.transform.position = new Vector3(x, y, 0f);
         obj.GetComponent<BoxCollider>().size = new Vector3(40f, 30f, 1f);
-        return typeof(T) == typeof(GameObject) ? null : (obj.GetComponent<T>() ?? obj.AddComponent<T>());
+        return obj.GetComponent<T>() ?? obj.AddComponent<T>();
     }
 
     public static TextMesh Text(string name, Transform parent, float x, float y)
