@@ -49,6 +49,7 @@ public class AppQuit
 					{
 						GameManager.s_Inst._GameSpeed = _OldTimeScale;	
 					}
+					_OldTimeScale = 0.0f;
 	            }
 				
 			GUI.EndGroup();

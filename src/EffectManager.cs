@@ -57,7 +57,7 @@ public class EffectManager {
 	
     public bool AddInstance(string PrefabName)
     {
-		if(null == PrefabName || 0 >= PrefabName.Length || -1 != PrefabName.IndexOf("0.0"))
+		if(null == PrefabName || 0 >= PrefabName.Length || "0.0" == PrefabName)
 			return false;
 		
         cEffect GameEffect;
@@ -75,6 +75,7 @@ public class EffectManager {
 			return false;
         if(GameEffect.DecInstCnt() == true)
         {
+            Object.Destroy(GameEffect._Instance);
             return _InstanceList.Remove(PrefabName);
         }
 
@@ -270,7 +271,10 @@ public class cEffect
 	
     public bool Initialize(string Prefab)
     {
-        _Instance = Object.Instantiate(Resources.Load(Prefab)) as GameObject;
+        Object Res = Resources.Load(Prefab);
+        if(Res == null)
+            return false;
+        _Instance = Object.Instantiate(Res) as GameObject;
         if(_Instance == null)
             return false;
 

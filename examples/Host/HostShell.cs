@@ -125,6 +125,10 @@ public static class HostShell
 
             case "tap":
                 string[] xz = arg.Split(' ');
+                if (2 > xz.Length)
+                {
+                    return "tap needs X Z";
+                }
                 Vector3 ground = new Vector3(Number(xz[0]), 0f, Number(xz[1]));
                 Touch(Camera.main.WorldToScreenPoint(ground));
                 break;
@@ -139,6 +143,10 @@ public static class HostShell
 
             case "drag":
                 string[] delta = arg.Split(' ');
+                if (2 > delta.Length)
+                {
+                    return "drag needs DX DY";
+                }
                 Drag(Number(delta[0]), Number(delta[1]));
                 break;
 

@@ -14,7 +14,15 @@ public static class Program
         string line;
         while (null != (line = Console.ReadLine()))
         {
-            string output = HostShell.Execute(line);
+            string output;
+            try
+            {
+                output = HostShell.Execute(line);
+            }
+            catch (FormatException e)
+            {
+                output = e.Message;
+            }
             if (0 < output.Length)
             {
                 Console.WriteLine(output);

@@ -39,6 +39,6 @@ public class cWayPointData {
 			cUtility.Assert( Size-1 > i.Key );
 			WayArray[i.Key] = i.Value; 
 		}
-		return true;
+		return bFindStart && bFindDest;
 	}
 }

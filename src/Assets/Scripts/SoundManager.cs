@@ -198,6 +198,10 @@ public class SoundManager : MonoBehaviour
             }
             _mapPlayingList.Clear();
             _CamAudio.volume = 0;
+            if (0f != _BGMStopCompleteTime)
+            {
+                _CamAudio.Stop();
+            }
             _BGMStopCompleteTime = 0f;
         }
         else 

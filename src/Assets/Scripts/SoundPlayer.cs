@@ -48,6 +48,7 @@ public class SoundPlayer : MonoBehaviour
 
         if (!_Audio.isPlaying)
         {
+            SoundManager.s_Inst._mapPlayingList.Remove(gameObject.name);
             GameObject.Destroy(this.gameObject);
         }
     }

@@ -181,6 +181,7 @@ public class TowerManager
         if (!GameManager.s_Inst._EffectMgr.AddInstance(s_EARTH_DAMAGEEFFECT))
         {
             cUtility.Error("TowerManager:Initialize - _EffectMgr.AddInstance(", s_EARTH_DAMAGEEFFECT, ") Failed!");
+            return false;
         }
 
 		Texture TempTexture = Resources.Load("Effect/Textures/aoe_area2") as Texture;

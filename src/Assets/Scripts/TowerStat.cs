@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 // 타워 한 단계의 능력치 (TowerList.xml 한 줄)
@@ -27,25 +28,27 @@ public class TowerStat
 
     public bool Initialize(TowerListDataSetEntity Data)
     {
+        CultureInfo Inv = CultureInfo.InvariantCulture;
+
         _Type           = (eTowerType)System.Enum.Parse(typeof(eTowerType), Data.cType);
-        _Level          = (int)double.Parse(Data.cLevel);
+        _Level          = (int)double.Parse(Data.cLevel, Inv);
         _NameE          = Data.cNameE;
         _NameK          = Data.cNameK;
         _PrefabName     = Data.cPrefabName;
-        _MpCost         = (int)double.Parse(Data.cMpCost);
-        _Range          = (float)double.Parse(Data.cRange);
-        _Attack         = (float)double.Parse(Data.cAttack);
-        _AttackSpeed    = (float)double.Parse(Data.cAttackSpeed);
+        _MpCost         = (int)double.Parse(Data.cMpCost, Inv);
+        _Range          = (float)double.Parse(Data.cRange, Inv);
+        _Attack         = (float)double.Parse(Data.cAttack, Inv);
+        _AttackSpeed    = (float)double.Parse(Data.cAttackSpeed, Inv);
 
         _RaceChangeType = eTowerType.Error;
         if (!cUtility.IsEmptyXMLString(Data.cRaceChange))
         {
             _RaceChangeType = (eTowerType)System.Enum.Parse(typeof(eTowerType), Data.cRaceChange);
         }
-        _RaceChangeKill = (int)double.Parse(Data.cRaceChangeKill);
-        _RaceChangeCost = (int)double.Parse(Data.cRaceChangeMP);
+        _RaceChangeKill = (int)double.Parse(Data.cRaceChangeKill, Inv);
+        _RaceChangeCost = (int)double.Parse(Data.cRaceChangeMP, Inv);
 
-        _WarpCount      = (int)double.Parse(Data.cWarpCount);
+        _WarpCount      = (int)double.Parse(Data.cWarpCount, Inv);
 
         _AttackSound    = Data.cAttackSound;
         _UpgradeSound   = Data.cUpgradeSound;

@@ -121,7 +121,7 @@ public class cUtility
 		{
 			return true;
 		}
-		if ( -1 != Str.IndexOf ("0.0") )
+		if ( "0.0" == Str )
 		{
 			return true;
 		}

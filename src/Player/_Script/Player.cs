@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Collections.Generic;
 
 [RequireComponent (typeof (CharacterController))]
@@ -835,7 +836,7 @@ public class SkillInsiteData
 		NameE                   = Data.cNameE;
 		NameK                   = Data.cNameK;
 		SkillPointReq           = (int)double.Parse( Data.cSkillPointRequire);
-		Range                   = (float)double.Parse( Data.cAddAuraRange );
+		Range                   = (float)double.Parse( Data.cAddAuraRange, CultureInfo.InvariantCulture );
 		IsMaxSkill              = ( (int)double.Parse( Data.cIsMaxSkill ) ) == 0 ? false : true;
 	}		
 }
@@ -853,7 +854,7 @@ public class SkillHasteData
 		NameE                   = Data.cNameE;
 		NameK                   = Data.cNameK;
 		SkillPointReq           = (int)double.Parse( Data.cSkillPointRequire);
-		SpeedRate               = (float)double.Parse( Data.cAddAttSpeedRate );
+		SpeedRate               = (float)double.Parse( Data.cAddAttSpeedRate, CultureInfo.InvariantCulture );
 		IsMaxSkill              = ( (int)double.Parse( Data.cIsMaxSkill ) ) == 0 ? false : true;
 	}		
 }
@@ -871,7 +872,7 @@ public class SkillMightData
 		NameE                   = Data.cNameE;
 		NameK                   = Data.cNameK;
 		SkillPointReq           = (int)double.Parse( Data.cSkillPointRequire);
-		AttackIncrease          = (float)double.Parse( Data.cAddAttRate );
+		AttackIncrease          = (float)double.Parse( Data.cAddAttRate, CultureInfo.InvariantCulture );
 		IsMaxSkill              = ( (int)double.Parse( Data.cIsMaxSkill ) ) == 0 ? false : true;
 	}		
 }
@@ -889,7 +890,7 @@ public class SkillHolyFreezeData
 		NameE                   = Data.cNameE;
 		NameK                   = Data.cNameK;
 		SkillPointReq           = (int)double.Parse( Data.cSkillPointRequire);
-		HolyFreeze              = (float)double.Parse( Data.cHolyFreeze );
+		HolyFreeze              = (float)double.Parse( Data.cHolyFreeze, CultureInfo.InvariantCulture );
 		IsMaxSkill              = ( (int)double.Parse( Data.cIsMaxSkill ) ) == 0 ? false : true;
 	}		
 }
@@ -909,8 +910,8 @@ public class SkillMeteorData
 		NameE                   = Data.cNameE;
 		NameK                   = Data.cNameK;
 		SkillPointReq           = (int)double.Parse( Data.cSkillPointRequire);
-		SkillRange              = (float)double.Parse( Data.cSkillRange );
-		SkillAttack             = (float)double.Parse( Data.cSkillAttack );
+		SkillRange              = (float)double.Parse( Data.cSkillRange, CultureInfo.InvariantCulture );
+		SkillAttack             = (float)double.Parse( Data.cSkillAttack, CultureInfo.InvariantCulture );
 		SkillGageReq            = (int)double.Parse( Data.cSkillGage );
 		IsMaxSkill              = ( (int)double.Parse( Data.cIsMaxSkill ) ) == 0 ? false : true;
 	}		
@@ -934,8 +935,8 @@ public class SkillIceStoneData
 		NameE                   = Data.cNameE;
 		NameK                   = Data.cNameK;
 		SkillPointReq           = (int)double.Parse( Data.cSkillPointRequire);
-		SkillRange              = (float)double.Parse( Data.cSkillRange );
-		SkillAttack             = (float)double.Parse( Data.cSkillAttack );
+		SkillRange              = (float)double.Parse( Data.cSkillRange, CultureInfo.InvariantCulture );
+		SkillAttack             = (float)double.Parse( Data.cSkillAttack, CultureInfo.InvariantCulture );
 		SkillGageReq            = (int)double.Parse( Data.cSkillGage );
 		IsMaxSkill              = ( (int)double.Parse( Data.cIsMaxSkill ) ) == 0 ? false : true;
 	}		
@@ -956,9 +957,9 @@ public class SkillShuffleData
 		NameE                   = Data.cNameE;
 		NameK                   = Data.cNameK;
 		SkillPointReq           = (int)double.Parse( Data.cSkillPointRequire);
-		SkillAttack             = (float)double.Parse( Data.cSkillAttack );
+		SkillAttack             = (float)double.Parse( Data.cSkillAttack, CultureInfo.InvariantCulture );
 		SkillGageReq            = (int)double.Parse( Data.cSkillGage );
-		HoldTime                = (float)double.Parse( Data.cHoldTime );
+		HoldTime                = (float)double.Parse( Data.cHoldTime, CultureInfo.InvariantCulture );
 		IsMaxSkill              = ( (int)double.Parse( Data.cIsMaxSkill ) ) == 0 ? false : true;
 	}		
 }

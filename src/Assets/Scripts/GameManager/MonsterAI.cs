@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 // 몬스터 하나 : 경로를 따라 걷다가 게이트에 닿으면 게이트 HP 를 깎는다
@@ -42,21 +43,23 @@ public class MonsterAI : MonoBehaviour
 
     public bool Initialize(int ID, int MobSet, cWayPointData Way, MonsterWave Wave, MonsterListDataSetEntity Data)
     {
+        CultureInfo Inv = CultureInfo.InvariantCulture;
+
         _ID = ID;
         _Data = Data;
         _Trans = transform;
 
-        _MaxHP      = (float)double.Parse(Data.cHP) * Wave._HPFactor;
+        _MaxHP      = (float)double.Parse(Data.cHP, Inv) * Wave._HPFactor;
         _CurrHP     = _MaxHP;
-        _Speed      = (float)double.Parse(Data.cSpeed) * Wave._SpeedFactor;
-        _ElecResist = (float)double.Parse(Data.cElecResist) * Wave._ElecResistFactor;
-        _FireResist = (float)double.Parse(Data.cFireResist) * Wave._FireResistFactor;
-        _IceResist  = (float)double.Parse(Data.cIceResist) * Wave._IceResistFactor;
-        _WindResist = (float)double.Parse(Data.cWindResist) * Wave._WindResistFactor;
-        _Mp         = (int)((float)double.Parse(Data.cMP) * Wave._MPFactor);
-        _Exp        = (int)((float)double.Parse(Data.cExp) * Wave._ExpFactor);
-        _SkillGage  = (int)((float)double.Parse(Data.cSkillGage) * Wave._SkillGageFactor);
-        _Atk        = (int)double.Parse(Data.cAtt);
+        _Speed      = (float)double.Parse(Data.cSpeed, Inv) * Wave._SpeedFactor;
+        _ElecResist = (float)double.Parse(Data.cElecResist, Inv) * Wave._ElecResistFactor;
+        _FireResist = (float)double.Parse(Data.cFireResist, Inv) * Wave._FireResistFactor;
+        _IceResist  = (float)double.Parse(Data.cIceResist, Inv) * Wave._IceResistFactor;
+        _WindResist = (float)double.Parse(Data.cWindResist, Inv) * Wave._WindResistFactor;
+        _Mp         = (int)((float)double.Parse(Data.cMP, Inv) * Wave._MPFactor);
+        _Exp        = (int)((float)double.Parse(Data.cExp, Inv) * Wave._ExpFactor);
+        _SkillGage  = (int)((float)double.Parse(Data.cSkillGage, Inv) * Wave._SkillGageFactor);
+        _Atk        = (int)double.Parse(Data.cAtt, Inv);
 
         _Way = Way;
         _CurrWayIdx = 1;
@@ -78,7 +81,7 @@ public class MonsterAI : MonoBehaviour
         }
         _HpBar = HpBarObj.transform;
         _HpBar.parent = _Trans;
-        _HpBar.localPosition = new Vector3(0.0f, (float)double.Parse(Data.cHpHeightOffset), 0.0f);
+        _HpBar.localPosition = new Vector3(0.0f, (float)double.Parse(Data.cHpHeightOffset, Inv), 0.0f);
 
         //사운드
         _DeadSound = Data.cDeadSound;

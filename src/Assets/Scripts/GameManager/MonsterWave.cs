@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 // 한 웨이브의 몬스터 등장 정보 (WaveList 한 줄)
@@ -92,23 +93,25 @@ public class MonsterWave
                                 string ElecResistFactor, string IceResistFactor, string FireResistFactor, string WindResistFactor,
                                 string ExpFactor, string SkillGageFactor, string[] Mob, string[] Count, string[] Interval)
     {
-        _HPFactor = (float)double.Parse(HPFactor);
-        _SpeedFactor = (float)double.Parse(SpeedFactor);
-        _MPFactor = (float)double.Parse(MPFactor);
-        _ElecResistFactor = (float)double.Parse(ElecResistFactor);
-        _IceResistFactor = (float)double.Parse(IceResistFactor);
-        _FireResistFactor = (float)double.Parse(FireResistFactor);
-        _WindResistFactor = (float)double.Parse(WindResistFactor);
-        _ExpFactor = (float)double.Parse(ExpFactor);
-        _SkillGageFactor = (float)double.Parse(SkillGageFactor);
+        CultureInfo Inv = CultureInfo.InvariantCulture;
+
+        _HPFactor = (float)double.Parse(HPFactor, Inv);
+        _SpeedFactor = (float)double.Parse(SpeedFactor, Inv);
+        _MPFactor = (float)double.Parse(MPFactor, Inv);
+        _ElecResistFactor = (float)double.Parse(ElecResistFactor, Inv);
+        _IceResistFactor = (float)double.Parse(IceResistFactor, Inv);
+        _FireResistFactor = (float)double.Parse(FireResistFactor, Inv);
+        _WindResistFactor = (float)double.Parse(WindResistFactor, Inv);
+        _ExpFactor = (float)double.Parse(ExpFactor, Inv);
+        _SkillGageFactor = (float)double.Parse(SkillGageFactor, Inv);
 
         for (int ii = 0; s_MOBSET_COUNT > ii; ++ii)
         {
             _MobName[ii] = Mob[ii];
             if (!cUtility.IsEmptyXMLString(Mob[ii]))
             {
-                _MobCount[ii] = (int)double.Parse(Count[ii]);
-                _Interval[ii] = (float)double.Parse(Interval[ii]);
+                _MobCount[ii] = (int)double.Parse(Count[ii], Inv);
+                _Interval[ii] = (float)double.Parse(Interval[ii], Inv);
             }
         }
 

@@ -119,6 +119,7 @@ public class StageDetailUI : Screen2D
 			_btnContinue.Disable();
 			_btnContinue.renderer.enabled		= false;
 			_btnContinue.transform.localPosition	= new Vector3( -5000.0f, 0.0f, 0.0f );
+			Destroy( obj );
 			return;
 		}
 

@@ -91,14 +91,14 @@ public class StageSelecUIManager : Screen2DManager
 	
 	public void	InitStageList()
 	{
+		AddStageList();
+
 		screens				= new Screen2D[ _StageUI.Count ];
 		
 		for( int i = 0; _StageUI.Count > i; ++i )
 		{
 			screens[i]		= _StageUI[i];
 		}
-
-		AddStageList();
 		
 		foreach( StageUI ui in _StageUI )
 		{
