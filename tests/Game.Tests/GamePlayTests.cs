@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -35,8 +36,18 @@ public class GamePlayTests : HostTest
         }
     }
 
-    [Fact]
-    public void StageStartsWithSavedLevelGateHpAndWavesThenFirstWaveAfter40s()
+    // Also on a device whose numbers have a decimal comma: the tables still read with their decimal points.
+    [Theory]
+    [InlineData("")]
+    [InlineData("de-DE")]
+    public void StageStartsWithSavedLevelGateHpAndWavesThenFirstWaveAfter40s(string culture)
+    {
+        CultureInfo before = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo(culture);
+        try { StageStarts(); } finally { CultureInfo.CurrentCulture = before; }
+    }
+
+    static void StageStarts()
     {
         Play(eDIFFICULTY.Hard, 3);
         Assert.Equal("3", Ui._txtLevelNum.text);
@@ -52,6 +63,9 @@ public class GamePlayTests : HostTest
         Run("wait 1.5");
         Assert.Single(Mobs._Monsters);
         Assert.Equal(40f * 1.5f, Mobs._Monsters[0]._MaxHP);  // Slime HP times the Hard wave's HPFactor
+        Assert.Equal(1.5f * 1.1f, Mobs._Monsters[0]._Speed); // Slime Speed times its SpeedFactor
+        Assert.Equal(0.1f, Stat._SkillHasteList[0].SpeedRate);
+        Assert.Equal(3.5f, GameManager.s_Inst._TowerMgr.GetTowerStat(eTowerType.Fire, 0)._Range);
     }
 
     [Fact]

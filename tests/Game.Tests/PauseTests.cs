@@ -38,10 +38,10 @@ public class PauseTests : HostTest
     public void PauseStopsTheMonstersAndResumeGoesOn()
     {
         Play();
-        Run("press _btnSkip", "wait 1", "press _btnPause");
+        Run("press _btnSkip", "wait 1", "key escape", "gui NO", "press _btnPause");
         MonsterAI mob = Game._MonsterMgr._Monsters[0];
         Vector3 at = mob._Trans.position;
-        Run("wait 2");
+        Run("key escape", "gui NO", "wait 2");                  // NO to quitting leaves the game paused
         Assert.True(Ui._PauseUI.IsOpen);
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(at, mob._Trans.position);

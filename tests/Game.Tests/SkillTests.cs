@@ -53,6 +53,11 @@ public class SkillTests : HostTest
     [Fact]
     public void SpBuysSkillLevelsUpToTheirMaximumTheLevelsAreSavedAndAppliedAtTheNextStart()
     {
+        EngineLoop.SceneBuilder = name =>                           // the skill menu placed off the centre
+        {
+            Scenes.Build(name);
+            if ("Scene_GamePlay" == name) GameObject.Find("SkillUI").transform.position = new Vector3(50f, 0f, 0f);
+        };
         Play(17);
         Run("press _btnSkillMenu", "press _btnHaste");          // Haste, Might and Holy Freeze wait for Insite
         Assert.Equal(0, Stat._HasteLv);
@@ -63,6 +68,7 @@ public class SkillTests : HostTest
         Assert.Equal(new[] { 3, 3, 3, 3, 3, 2 }, new[] { Stat._InsiteLv, Stat._MightLv, Stat._HasteLv, Stat._HolyFreezeLv, Stat._MeteorLv, Stat._IceStoneLv });
         Assert.Equal(0, Stat._CurrSp);                            // the last Ice Stone level had no SP left
         Assert.Equal("3:MAX", Ui._SkillUI._txtInsiteLv.text);
+        Assert.Equal(-60f, Ui._SkillUI._btnHaste.transform.localPosition.x);   // shown where the menu has it
         Assert.Equal("2", Ui._SkillUI._txtIceStoneLv.text);
         Assert.Equal(10f, Player._AuraScript.transform.localScale.x);   // Insite 3: radius 5
         Run("press _btnBack", "wait 0.5");

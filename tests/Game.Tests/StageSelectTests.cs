@@ -176,6 +176,7 @@ public class StageSelectTests : HostTest
     {
         OpenStageSelect();
         Assert.Equal(3, Mgr._StageUI.Count);
+        Assert.Equal<Screen2D>(Mgr._StageUI, Mgr.screens);
         Assert.Equal(new[] { 1, 1, 2 }, Mgr._StageUI.ConvertAll(ui => ui._Episode).ToArray());
         Assert.Equal(new[] { 8, 2, 2 }, Mgr._StageUI.ConvertAll(ui => ui._StageSetCount).ToArray());
         Assert.Same(Mgr._StageUI[0].transform, GameObject.Find("Stage1_8").transform.parent);
@@ -184,13 +185,14 @@ public class StageSelectTests : HostTest
     }
 
     [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void NoOrEmptyContinueFileHidesContinueAndStartsStraightAway(bool emptyFile)
+    [InlineData(null)]
+    [InlineData("")]
+    [InlineData("broken")]
+    public void NoEmptyOrBrokenContinueFileHidesContinueAndStartsStraightAway(string content)
     {
-        if (emptyFile)
+        if (null != content)
         {
-            File.WriteAllText(Path.Combine(_SaveFolder, ContinueData.s_CONTINUE_FILENAME), string.Empty);
+            File.WriteAllText(Path.Combine(_SaveFolder, ContinueData.s_CONTINUE_FILENAME), content);
         }
         OpenStageSelect();
         Assert.False(Shown("_btnContinue"));

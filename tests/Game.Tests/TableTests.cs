@@ -51,6 +51,7 @@ public class TableTests
                 Assert.True(cUtility.IsEmptyXMLString(mob) || names.Contains(mob), mob);
             }
         }
+        Assert.False(cUtility.IsEmptyXMLString("10.0"));
 
         // the continue texts that StageDetailUI looks up by index
         List<int> indexes = Enumerable.Range(0, textStage.GetSize()).Select(i => N(textStage.GetIndex(i))).ToList();
