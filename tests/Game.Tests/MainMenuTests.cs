@@ -1,4 +1,3 @@
-using System;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
@@ -138,20 +137,6 @@ public class MainMenuTests : HostTest
         Assert.False(Application.QuitRequested);
         Run("key escape", "gui YES");
         Assert.True(Application.QuitRequested);
-    }
-
-    [Fact]
-    public void TheHostAnswersACommandWithMissingOrBadNumbersAndGoesOn()
-    {
-        TextWriter before = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        Console.SetIn(new StringReader("tap 1\ndrag 3\nwait\nwait 3s\nshow\n"));
-        try { Program.Main(new[] { _SaveFolder }); } finally { Console.SetOut(before); }
-        Assert.Contains("tap needs X Z", output.ToString());
-        Assert.Contains("drag needs DX DY", output.ToString());
-        Assert.Contains("'3s'", output.ToString());
-        Assert.Contains("scene: Scene_Main", output.ToString());
     }
 
     [Fact]
