@@ -24,7 +24,7 @@ public class PauseUI : Screen2D
         cUtility.Assert(isSuccess);
     }
 
-    protected void OnMute(EVREBEXEvent e)
+    protected void OnMute(Event2D e)
     {
         if (GamePlayUIManager.s_Inst._YesNoPopupScr._IsPopupShow)
             return;
@@ -38,7 +38,7 @@ public class PauseUI : Screen2D
         GameManager.s_Inst.SetSoundMute(isMute);
     }
 
-    protected void OnResume(EVREBEXEvent e)
+    protected void OnResume(Event2D e)
     {
         if (GamePlayUIManager.s_Inst._YesNoPopupScr._IsPopupShow)
             return;
@@ -48,7 +48,7 @@ public class PauseUI : Screen2D
         GamePlayUIManager.s_Inst.OnClosePause();
     }
 
-    protected void OnQuitGame(EVREBEXEvent e)
+    protected void OnQuitGame(Event2D e)
     {
         if (GamePlayUIManager.s_Inst._YesNoPopupScr._IsPopupShow)
             return;
@@ -63,7 +63,7 @@ public class PauseUI : Screen2D
             Application.LoadLevel("Scene_StageSelect");
     }
 
-    protected void OnSaveAndQuit(EVREBEXEvent e)
+    protected void OnSaveAndQuit(Event2D e)
     {
         if (GamePlayUIManager.s_Inst._YesNoPopupScr._IsPopupShow)
             return;
@@ -76,7 +76,7 @@ public class PauseUI : Screen2D
 		GamePlayUIManager.s_Inst._YesNoPopupScr.SetPopup(OnYesSaveQuit, OnNoSaveQuit, ePOPUP_TYPE.SaveAndQuitRemind);
     }
 
-    public void OnYesSaveQuit(EVREBEXEvent e)
+    public void OnYesSaveQuit(Event2D e)
     {
 		GameManager.s_Inst._Resource.SaveContinueData(false);
 		cUtility.WaitLoop(1f);
@@ -85,7 +85,7 @@ public class PauseUI : Screen2D
 		Application.LoadLevel("Scene_StageSelect");
     }
 
-    public void OnNoSaveQuit(EVREBEXEvent e)
+    public void OnNoSaveQuit(Event2D e)
     {
     }
 

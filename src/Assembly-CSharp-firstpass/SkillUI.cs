@@ -149,7 +149,7 @@ public class SkillUI : Screen2D
         UpdateSkillLevelString();
     }
 
-    protected void OnInsite(EVREBEXEvent e)
+    protected void OnInsite(Event2D e)
     {
         int lv = _PlayerStat._InsiteLv;
 
@@ -166,7 +166,7 @@ public class SkillUI : Screen2D
         GameManager.s_Inst.SkillAuraLevelUp(eSkillType.Insite);
     }
 
-    protected void OnHaste(EVREBEXEvent e)
+    protected void OnHaste(Event2D e)
     {
         int lv = _PlayerStat._HasteLv;
 
@@ -182,7 +182,7 @@ public class SkillUI : Screen2D
         GameManager.s_Inst.SkillAuraLevelUp(eSkillType.Haste);
     }
 
-    protected void OnMight(EVREBEXEvent e)
+    protected void OnMight(Event2D e)
     {
         int lv = _PlayerStat._MightLv;
 
@@ -198,7 +198,7 @@ public class SkillUI : Screen2D
         GameManager.s_Inst.SkillAuraLevelUp(eSkillType.Might);
     }
 
-    protected void OnHolyFreeze(EVREBEXEvent e)
+    protected void OnHolyFreeze(Event2D e)
     {
         int lv = _PlayerStat._HolyFreezeLv;
 
@@ -214,7 +214,7 @@ public class SkillUI : Screen2D
         GameManager.s_Inst.SkillAuraLevelUp(eSkillType.HolyFreeze);
     }
 
-    protected void OnMeteor(EVREBEXEvent e)
+    protected void OnMeteor(Event2D e)
     {
         int lv = _PlayerStat._MeteorLv;
 
@@ -231,7 +231,7 @@ public class SkillUI : Screen2D
         GameManager.s_Inst.SkillActiveLevelUp(eSkillType.Meteor);
     }
 
-    protected void OnIceStone(EVREBEXEvent e)
+    protected void OnIceStone(Event2D e)
     {
         int lv = _PlayerStat._IceStoneLv;
 
@@ -248,7 +248,7 @@ public class SkillUI : Screen2D
         GameManager.s_Inst.SkillActiveLevelUp(eSkillType.IceStone);
     }
 
-    protected void OnBack(EVREBEXEvent e)
+    protected void OnBack(Event2D e)
     {
         SoundManager.s_Inst.PlayEffect(Camera.main.transform.position, _btnBack._ClickSoundStr);
         _MenuCloseTime = Time.realtimeSinceStartup + GamePlayUIManager.s_MenuCloseInterval;

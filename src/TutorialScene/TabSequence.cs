@@ -130,7 +130,7 @@ public class TabSequenceUI : MonoBehaviour
 	}
 	
 	//!<@brief 몬스터 한눈에 보기.
-	public void On1( EQEQEvent e )
+	public void On1( Event2D e )
 	{
 		if ( eTUTORIAL_MODE.None == _eMode )
 		{
@@ -144,7 +144,7 @@ public class TabSequenceUI : MonoBehaviour
 	}
 	
 	//!<@brief 위치별 성문 정보.
-	public void On2( EQEQEvent e )
+	public void On2( Event2D e )
 	{
 		if ( eTUTORIAL_MODE.None == _eMode )
 		{
@@ -158,7 +158,7 @@ public class TabSequenceUI : MonoBehaviour
 	}
 	
 	//!<@brief 카메라 모드 튜토리얼.
-	public void On3( EQEQEvent e )
+	public void On3( Event2D e )
 	{
 		if ( eTUTORIAL_MODE.None == _eMode )
 		{
@@ -172,7 +172,7 @@ public class TabSequenceUI : MonoBehaviour
 	}
 	
 	//!<@brief 스킵 버튼.
-	public void On4( EQEQEvent e )
+	public void On4( Event2D e )
 	{
 		if ( eTUTORIAL_MODE.None == _eMode )
 		{
@@ -186,7 +186,7 @@ public class TabSequenceUI : MonoBehaviour
 	}
 
 	//!<@brief 배속 버튼.
-	public void On5( EQEQEvent e )
+	public void On5( Event2D e )
 	{
 		if ( eTUTORIAL_MODE.None == _eMode )
 		{
@@ -200,7 +200,7 @@ public class TabSequenceUI : MonoBehaviour
 	}
 		
 	//!<@brief Wave 몹 버프 노출 방식.
-	public void On6( EQEQEvent e )
+	public void On6( Event2D e )
 	{
 		if ( eTUTORIAL_MODE.None == _eMode )
 		{
@@ -214,7 +214,7 @@ public class TabSequenceUI : MonoBehaviour
 	}
 		
 	//!<@brief Place Icon의 설치 튜토리얼.
-	public void On7( EQEQEvent e )
+	public void On7( Event2D e )
 	{
 		if ( eTUTORIAL_MODE.None == _eMode )
 		{
@@ -228,7 +228,7 @@ public class TabSequenceUI : MonoBehaviour
 	}	
 
 	//!<@brief 웨펀의 강화 튜토리얼.
-	public void On8( EQEQEvent e )
+	public void On8( Event2D e )
 	{
 		if ( eTUTORIAL_MODE.None == _eMode )
 		{
@@ -242,7 +242,7 @@ public class TabSequenceUI : MonoBehaviour
 	}
 		
 	//!<@brief 스킬버튼의 효과 튜토리얼.
-	public void On9( EQEQEvent e )
+	public void On9( Event2D e )
 	{
 		if ( eTUTORIAL_MODE.None == _eMode )
 		{
@@ -256,7 +256,7 @@ public class TabSequenceUI : MonoBehaviour
 	}
 		
 	//!<@brief PauseMenu의 선택.
-	public void On10( EQEQEvent e )
+	public void On10( Event2D e )
 	{
 		if ( eTUTORIAL_MODE.None == _eMode )
 		{
@@ -270,7 +270,7 @@ public class TabSequenceUI : MonoBehaviour
 	}
 	
 	//!<@brief 플레이어 홀드.
-	public void On11( EQEQEvent e )
+	public void On11( Event2D e )
 	{
 		if ( eTUTORIAL_MODE.None == _eMode )
 		{
@@ -284,7 +284,7 @@ public class TabSequenceUI : MonoBehaviour
 	}
 	
 	//!<@brief 튜토리얼 그만하기.
-	public void OnQuit( EQEQEvent e )
+	public void OnQuit( Event2D e )
 	{
 		// 메인으로 돌아감.
 		if ( eTUTORIAL_MODE.None == _eMode && 0.0f == _MainMenuReturnTime )

@@ -143,7 +143,7 @@ public class GamePlayUIManager : Screen2DManager
         return true;
     }
 
-    protected void OnSkip(EVREBEXEvent e)
+    protected void OnSkip(Event2D e)
     {
         if (_YesNoPopupScr._IsPopupShow || null == GameManager.s_Inst._MonsterMgr)
             return;
@@ -183,7 +183,7 @@ public class GamePlayUIManager : Screen2DManager
         _FailedScreen.Open();
     }
 
-    protected void OnBackToStageSelect(EVREBEXEvent e)
+    protected void OnBackToStageSelect(Event2D e)
     {
         Time.timeScale = 1.0f;
         GameManager.s_Inst._GameSpeed = 1.0f;
@@ -235,7 +235,7 @@ public class GamePlayUIManager : Screen2DManager
         _btnUseShuffle.Visible = bShow && 0 < Stat._ShuffleLv;
     }
 
-    protected void OnSkillMenu(EVREBEXEvent e)
+    protected void OnSkillMenu(Event2D e)
     {
         if (_YesNoPopupScr._IsPopupShow)
             return;
@@ -249,9 +249,9 @@ public class GamePlayUIManager : Screen2DManager
         ShowActiveSkillButtons(ePlayerState.ActiveSkill != GameManager.s_Inst._PlayerScript._Stat._eState);
     }
 
-    protected void OnUseMeteor(EVREBEXEvent e) { UseActiveSkill(eSkillType.Meteor); }
-    protected void OnUseIceStone(EVREBEXEvent e) { UseActiveSkill(eSkillType.IceStone); }
-    protected void OnUseShuffle(EVREBEXEvent e) { UseActiveSkill(eSkillType.Shuffle); }
+    protected void OnUseMeteor(Event2D e) { UseActiveSkill(eSkillType.Meteor); }
+    protected void OnUseIceStone(Event2D e) { UseActiveSkill(eSkillType.IceStone); }
+    protected void OnUseShuffle(Event2D e) { UseActiveSkill(eSkillType.Shuffle); }
 
     // 게이지가 모자라면 Player 가 거절, 쓰면 스킬이 끝날때까지 스킬 버튼 숨김
     void UseActiveSkill(eSkillType Ty)
@@ -270,7 +270,7 @@ public class GamePlayUIManager : Screen2DManager
     }
 
     // 1배속 <-> 2배속 (세 손가락 4배속은 GameManager)
-    protected void On2X(EVREBEXEvent e)
+    protected void On2X(Event2D e)
     {
         GameManager GameMgr = GameManager.s_Inst;
         if (_YesNoPopupScr._IsPopupShow || 0f == Time.timeScale)
@@ -284,14 +284,14 @@ public class GamePlayUIManager : Screen2DManager
     }
 
     // 쿼터뷰 <-> 탑뷰
-    protected void OnView(EVREBEXEvent e)
+    protected void OnView(Event2D e)
     {
         _IsTopView = !_IsTopView;
         GameManager.s_Inst._CameraScript.ChangeAngle(_IsTopView);
     }
 
     // 플레이어 고정 : 고정하면 드래그로 카메라 이동
-    protected void OnHold(EVREBEXEvent e)
+    protected void OnHold(Event2D e)
     {
         Player PlayerScript = GameManager.s_Inst._PlayerScript;
         PlayerScript._IsHold = !PlayerScript._IsHold;
@@ -312,7 +312,7 @@ public class GamePlayUIManager : Screen2DManager
 
     // GameManager.Update 가 Time.timeScale 을 _GameSpeed 로 되돌리므로 둘 다 멈춘다
     // 게임이 끝나면 (클리어, 실패 화면) 열지 않는다 : 끝난 게임은 저장하지 않음
-    protected void OnPause(EVREBEXEvent e)
+    protected void OnPause(Event2D e)
     {
         GameManager GameMgr = GameManager.s_Inst;
         if (_YesNoPopupScr._IsPopupShow || _PauseUI.IsOpen)
@@ -395,10 +395,10 @@ public class GamePlayUIManager : Screen2DManager
         _TowerMenuCloseTime = Time.realtimeSinceStartup + s_MenuCloseInterval;
     }
 
-    protected void OnPlaceElec(EVREBEXEvent e) { SelectPlaceTower(eTowerType.Electronic); }
-    protected void OnPlaceWind(EVREBEXEvent e) { SelectPlaceTower(eTowerType.Wind); }
-    protected void OnPlaceFire(EVREBEXEvent e) { SelectPlaceTower(eTowerType.Fire); }
-    protected void OnPlaceIce(EVREBEXEvent e) { SelectPlaceTower(eTowerType.Ice); }
+    protected void OnPlaceElec(Event2D e) { SelectPlaceTower(eTowerType.Electronic); }
+    protected void OnPlaceWind(Event2D e) { SelectPlaceTower(eTowerType.Wind); }
+    protected void OnPlaceFire(Event2D e) { SelectPlaceTower(eTowerType.Fire); }
+    protected void OnPlaceIce(Event2D e) { SelectPlaceTower(eTowerType.Ice); }
 
     // 고른 타워를 기억하고 설치 모드, 같은 타워를 다시 누르면 설치 모드 끝
     void SelectPlaceTower(eTowerType Ty)
@@ -519,7 +519,7 @@ public class GamePlayUIManager : Screen2DManager
         _TowerMenu.Close();
     }
 
-    protected void OnUpgrade(EVREBEXEvent e)
+    protected void OnUpgrade(Event2D e)
     {
         if (null == _SelectedTower || _YesNoPopupScr._IsPopupShow)
             return;
@@ -531,7 +531,7 @@ public class GamePlayUIManager : Screen2DManager
         CloseTowerMenu();
     }
 
-    protected void OnRaceChange(EVREBEXEvent e)
+    protected void OnRaceChange(Event2D e)
     {
         if (null == _SelectedTower || _YesNoPopupScr._IsPopupShow)
             return;
@@ -542,7 +542,7 @@ public class GamePlayUIManager : Screen2DManager
         CloseTowerMenu();
     }
 
-    protected void OnSell(EVREBEXEvent e)
+    protected void OnSell(Event2D e)
     {
         if (null == _SelectedTower || _YesNoPopupScr._IsPopupShow)
             return;
@@ -552,7 +552,7 @@ public class GamePlayUIManager : Screen2DManager
     }
 
     // 타워를 옮길 곳을 누르면 YES/NO 로 확인 (TowerManager.WarpTowerComplete)
-    protected void OnWarp(EVREBEXEvent e)
+    protected void OnWarp(Event2D e)
     {
         if (null == _SelectedTower || _YesNoPopupScr._IsPopupShow)
             return;

@@ -279,7 +279,7 @@ public class TowerManager
         GamePlayUIManager.s_Inst._YesNoPopupScr.SetPopup(OnYesWarp, OnNoWarp, ePOPUP_TYPE.WarpRemind);
     }
 
-    public void OnYesWarp(EVREBEXEvent e)
+    public void OnYesWarp(Event2D e)
     {
         _WarpingTower._Trans.position = _WarpTargetPos;
         GameManager.s_Inst._GridObj.renderer.enabled = false;
@@ -294,7 +294,7 @@ public class TowerManager
         }
     }
 
-    public void OnNoWarp(EVREBEXEvent e)
+    public void OnNoWarp(Event2D e)
     {
         GameManager.s_Inst._GridObj.renderer.enabled = false;
         _IsTowerWarpMode = false;

@@ -19,8 +19,8 @@ public class YesNoPopup : Screen2D
 
 	public bool					_IsPopupShow;
 
-	private EVREBEXEventHandler	_OnYes;
-	private EVREBEXEventHandler	_OnNo;
+	private Event2DHandler	_OnYes;
+	private Event2DHandler	_OnNo;
 
 	protected override void Init()
 	{
@@ -30,7 +30,7 @@ public class YesNoPopup : Screen2D
 		_txtQuestion.text		= string.Empty;
 	}
 
-	public void SetPopup( EVREBEXEventHandler Yes, EVREBEXEventHandler No, ePOPUP_TYPE Type )
+	public void SetPopup( Event2DHandler Yes, Event2DHandler No, ePOPUP_TYPE Type )
 	{
 		if( 0 > (int)Type || s_QUESTION_EN.Length <= (int)Type )
 		{
@@ -47,9 +47,9 @@ public class YesNoPopup : Screen2D
 		Open();
 	}
 
-	private void OnYes( EVREBEXEvent e )
+	private void OnYes( Event2D e )
 	{
-		EVREBEXEventHandler		handler		= _OnYes;
+		Event2DHandler		handler		= _OnYes;
 
 		Hide();
 
@@ -59,9 +59,9 @@ public class YesNoPopup : Screen2D
 		}
 	}
 
-	private void OnNo( EVREBEXEvent e )
+	private void OnNo( Event2D e )
 	{
-		EVREBEXEventHandler		handler		= _OnNo;
+		Event2DHandler		handler		= _OnNo;
 
 		Hide();
 

@@ -39,7 +39,7 @@ public class MainUI : Screen2D {
         }
     }
 
-    protected void OnPlay(EQEQEvent e) {
+    protected void OnPlay(Event2D e) {
         if (_bShowMessage) {
             return;
         }
@@ -51,7 +51,7 @@ public class MainUI : Screen2D {
         }        
     }
 
-    protected void OnResetSaveData(EQEQEvent e) {
+    protected void OnResetSaveData(Event2D e) {
         if (_bShowMessage) {
             return;
         }
@@ -65,7 +65,7 @@ public class MainUI : Screen2D {
     }
 
     
-    protected void OnHomeLink(EQEQEvent e) {
+    protected void OnHomeLink(Event2D e) {
         if (_bShowMessage) {
             return;
         }
@@ -73,7 +73,7 @@ public class MainUI : Screen2D {
         SoundManager.s_Inst.PlayEffect(Camera.allCameras[0].transform.position, _btnHomeLink._ClickSoundStr);
         Application.OpenURL("http://studio.example");
     }
-    protected void OnHowToPlay(EQEQEvent e) {
+    protected void OnHowToPlay(Event2D e) {
         if (_bShowMessage) {
             return;
         }
@@ -86,7 +86,7 @@ public class MainUI : Screen2D {
         }
     }
     
-	protected void OnMuteToggle(EQEQEvent e) {
+	protected void OnMuteToggle(Event2D e) {
         if (_bShowMessage) {
             return;
         }
@@ -106,7 +106,7 @@ public class MainUI : Screen2D {
             SoundManager.s_Inst.PlayEffect(Camera.allCameras[0].transform.position, _tglMute._OffSoundStr);
         }
 	}
-    protected void OnLanguage(EQEQEvent e) {
+    protected void OnLanguage(Event2D e) {
         if (_bShowMessage) {
             return;
         }

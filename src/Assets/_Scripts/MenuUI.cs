@@ -17,7 +17,7 @@ public class MenuUI : Screen2D {
         }
     }
 
-    public void OnBack(EQEQEvent e) {
+    public void OnBack(Event2D e) {
         if (StageSelecUIManager.s_Inst._IsStageDetail || StageSelecUIManager.s_Inst._YesNoPopupUI._IsPopupShow || !StageSelecUIManager.s_Inst._bLaunched) { 
             return;
         }
@@ -29,7 +29,7 @@ public class MenuUI : Screen2D {
             Application.LoadLevel("Scene_Main");
         }
     }
-    public void OnPrev(EQEQEvent e) {
+    public void OnPrev(Event2D e) {
         if (StageSelecUIManager.s_Inst._IsStageDetail || StageSelecUIManager.s_Inst._YesNoPopupUI._IsPopupShow || !StageSelecUIManager.s_Inst._bLaunched) { 
             return;
         }
@@ -37,7 +37,7 @@ public class MenuUI : Screen2D {
         SoundManager.s_Inst.PlayEffect(Camera.allCameras[0].transform.position, _btnPrev._ClickSoundStr);
 	    StageSelecUIManager.s_Inst.OnShowPrevList();
     }
-    public void OnNext(EQEQEvent e) {
+    public void OnNext(Event2D e) {
         if (StageSelecUIManager.s_Inst._IsStageDetail || StageSelecUIManager.s_Inst._YesNoPopupUI._IsPopupShow || !StageSelecUIManager.s_Inst._bLaunched) { 
             return;
         }

@@ -286,7 +286,7 @@ public class StageDetailUI : Screen2D
 	}
 
 
-	public void OnNextDifficulty( EVREBEXEvent e )
+	public void OnNextDifficulty( Event2D e )
 	{
 		if( true == StageSelecUIManager.s_Inst._YesNoPopupUI._IsPopupShow || _bGameStarting == true )
 		{
@@ -306,7 +306,7 @@ public class StageDetailUI : Screen2D
 	}
 	
 
-	public void OnPrevDifficulty( EVREBEXEvent e )
+	public void OnPrevDifficulty( Event2D e )
 	{
 		if( true == StageSelecUIManager.s_Inst._YesNoPopupUI._IsPopupShow || _bGameStarting == true )
 		{
@@ -326,7 +326,7 @@ public class StageDetailUI : Screen2D
 	}
 	
 
-	public void OnStart( EVREBEXEvent e )
+	public void OnStart( Event2D e )
 	{
 		if( false == StageSelecUIManager.s_Inst._YesNoPopupUI._IsPopupShow && _bGameStarting == false )
 		{
@@ -345,7 +345,7 @@ public class StageDetailUI : Screen2D
 	}
 
 
-	public void OnCancel( EVREBEXEvent e )
+	public void OnCancel( Event2D e )
 	{
 		if( true == StageSelecUIManager.s_Inst._YesNoPopupUI._IsPopupShow || _bGameStarting == true )
 		{
@@ -358,7 +358,7 @@ public class StageDetailUI : Screen2D
 	}
 	
 
-	protected void	OnContinue( EVREBEXEvent e )
+	protected void	OnContinue( Event2D e )
 	{
 		if( false == StageSelecUIManager.s_Inst._IsStageDetail)
 		{
@@ -520,7 +520,7 @@ public class StageDetailUI : Screen2D
 	}
 	
 
-	public void	OnPopupYESClicked( EVREBEXEvent e )
+	public void	OnPopupYESClicked( Event2D e )
 	{
 		StageSelecUIManager.s_Inst._ResourceMgr.SaveContinueData( true );
 
@@ -550,7 +550,7 @@ public class StageDetailUI : Screen2D
 	}
 
 	
-	public void OnPopupCanceled( EVREBEXEvent e )
+	public void OnPopupCanceled( Event2D e )
 	{
 		_txtSysMsg.text		= _ContinueExistMsg;
 	}

@@ -74,7 +74,7 @@ public class StageUI : Screen2D
 		AddRank( button.transform, eDIFFICULTY.Hard, HardRank );
 		AddRank( button.transform, eDIFFICULTY.Hell, HellRank );
 
-		button.GetComponent<Button2D>().AddEventListener( "press", delegate( EVREBEXEvent e ) { OnStage( Stage ); } );
+		button.GetComponent<Button2D>().AddEventListener( "press", delegate( Event2D e ) { OnStage( Stage ); } );
 
 		_StageNums[ _StageSetCount ]	= Stage;
 		_StageSetCount++;

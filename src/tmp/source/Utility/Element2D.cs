@@ -12,7 +12,7 @@ public class Element2D : MonoBehaviour
 
 	private bool				_IsDisable;
 	private Camera				_2DCam;
-	private Dictionary< string, EVREBEXEventHandler >	_Listeners	= new Dictionary< string, EVREBEXEventHandler >();
+	private Dictionary< string, Event2DHandler >	_Listeners	= new Dictionary< string, Event2DHandler >();
 
 	// Visible = rendered (its renderer and those of its children).
 	public bool Visible
@@ -37,9 +37,9 @@ public class Element2D : MonoBehaviour
 		_IsDisable		= false;
 	}
 
-	public void AddEventListener( string Type, EVREBEXEventHandler Listener )
+	public void AddEventListener( string Type, Event2DHandler Listener )
 	{
-		EVREBEXEventHandler		listeners;
+		Event2DHandler		listeners;
 
 		_Listeners.TryGetValue( Type, out listeners );
 		_Listeners[ Type ]		= listeners + Listener;
@@ -47,11 +47,11 @@ public class Element2D : MonoBehaviour
 
 	protected void SendEvent( string Type )
 	{
-		EVREBEXEventHandler		listeners;
+		Event2DHandler		listeners;
 
 		if( _Listeners.TryGetValue( Type, out listeners ) )
 		{
-			listeners( new EVREBEXEvent() );
+			listeners( new Event2D() );
 		}
 	}
 
