@@ -17,7 +17,7 @@ public static partial class Scenes
         ui._2DCam = GameObject.Find("2D Camera").GetComponent<Camera2D>();
         GamePlayHUD(uiRoot, ui);
         GamePlayYesNoPopup(uiRoot, ui);
-        // UI groups of the other parts
+        // The tower menu, the skill menu and the pause menu
         BuildTowerUi(uiRoot, ui);
         GamePlaySkillUI(uiRoot, ui);
         BuildPauseUi(uiRoot, ui);

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 14, 15, 25: a stage starts, its waves come and walk to the gate, clear and fail; then their rules.
+// Scene_GamePlay: a stage starts, its waves come and walk to the gate, clear and fail; then their rules.
 public class GamePlayTests : HostTest
 {
     static MonsterManager Mobs { get { return GameManager.s_Inst._MonsterMgr; } }

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Scene_Main, jobs 1-8 of PLAN.md, through the Host's commands; the save is read back from the files.
+// Scene_Main through the Host's commands; the save is read back from the files.
 public class MainMenuTests : HostTest
 {
     static SaveEntity Saved()

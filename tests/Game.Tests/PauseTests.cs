@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 24 and 13: the pause menu (mute, resume, quit, save and quit) and continuing the saved game; then their rules.
+// The pause menu (mute, resume, quit, save and quit) and continuing the saved game; then their rules.
 public class PauseTests : HostTest
 {
     static GameManager Game { get { return GameManager.s_Inst; } }

@@ -2,7 +2,7 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-// Jobs 16, 20-23: walking, the skill menu, active skills, monster information, speed and camera; then their rules.
+// Walking, the skill menu, active skills, monster information, speed and camera; then their rules.
 public class SkillTests : HostTest
 {
     static GamePlayUIManager Ui { get { return GamePlayUIManager.s_Inst; } }

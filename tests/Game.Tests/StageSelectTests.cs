@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 9-13: stage pages, Prev/Next/Back, the stage detail, Start and Continue; then their rules.
+// Scene_StageSelect: stage pages, Prev/Next/Back, the stage detail, Start and Continue; then their rules.
 public class StageSelectTests : HostTest
 {
     static StageSelecUIManager Mgr { get { return StageSelecUIManager.s_Inst; } }

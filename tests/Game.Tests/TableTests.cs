@@ -4,10 +4,10 @@ using Xunit;
 
 public class TableTests
 {
-    static int N(string text) { return (int)double.Parse(text); }
+    static int Int(string text) { return (int)double.Parse(text); }
 
     [Fact]
-    public void EveryTableLoadsFromTheShippedFilesWithTheRowsTheJobsNeed()
+    public void EveryTableLoadsFromTheShippedFilesWithTheRowsTheGameNeeds()
     {
         GameData game = new GameData(); game.Load();
         MonsterList monsters = new MonsterList(); monsters.Load();
@@ -54,7 +54,7 @@ public class TableTests
         Assert.False(cUtility.IsEmptyXMLString("10.0"));
 
         // the continue texts that StageDetailUI looks up by index
-        List<int> indexes = Enumerable.Range(0, textStage.GetSize()).Select(i => N(textStage.GetIndex(i))).ToList();
+        List<int> indexes = Enumerable.Range(0, textStage.GetSize()).Select(i => Int(textStage.GetIndex(i))).ToList();
         Assert.Contains((int)TXTIDSTAGESELECT.CONTINUE_EXIST, indexes);
         Assert.Contains((int)TXTIDSTAGESELECT.CONTINUE_MSG, indexes);
         Assert.Contains((int)TXTIDSTAGESELECT.REMOVE_CONTINUE_MSG, indexes);

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 17-19: placing towers, their kills and the player's level-up, the tower menu; then their rules.
+// Placing towers, their kills and the player's level-up, the tower menu; then their rules.
 public class TowerTests : HostTest
 {
     static TowerManager Towers { get { return GameManager.s_Inst._TowerMgr; } }

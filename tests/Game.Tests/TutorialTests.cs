@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Scene_Tutorial, job 26 of PLAN.md, through the Host's commands.
+// Scene_Tutorial through the Host's commands.
 public class TutorialTests : HostTest
 {
     public TutorialTests()
