@@ -17,7 +17,7 @@ public class GameCamera : MonoBehaviour
 	public static float s_ZOFFSET_TOPVIEW = -0.8f;
 	public static float s_ZOFFSET_QUATERVIEW = -3.5f;
 	public static float s_Height = 4.0f;
-	public static float s_ZOffset = -3.5f;
+	public static float s_ZOffset = s_ZOFFSET_QUATERVIEW;
 	
 				
 	public static float s_CamSpeed = 8.0f;		//보간 속도 설정용

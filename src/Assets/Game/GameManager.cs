@@ -145,7 +145,7 @@ public class GameManager : MonoBehaviour {
 			if( s_4X_TOUCHCNT <= cUtility.GetTouchCnt() ) {
 				if(null != _MonsterMgr && 9 > _MonsterMgr._CurrentWave && 0 != Time.timeScale && s_GAMSPEED_4X != Time.timeScale ) {
 					_GameSpeed = Time.timeScale;
-					Time.timeScale = 4.0f;
+					Time.timeScale = s_GAMSPEED_4X;
 				}
 			} else {
 				if( Time.timeScale != _GameSpeed )

@@ -79,7 +79,7 @@ public class MonsterManager
         //디펜스 게이트 최대체력 세팅
         for (int ll = 0; ll < GameManager.s_Inst._Resource._XMLStageList.GetSize(); ++ll)
         {
-            StageListDataSetEntity stageData = (StageListDataSetEntity)GameManager.s_Inst._Resource._XMLStageList.Get(ll);
+            StageListDataSetEntity stageData = GameManager.s_Inst._Resource._XMLStageList.Get(ll);
             int stageNum = (int)(double.Parse(stageData.cStage));
             int epiNum = (int)(double.Parse(stageData.cEpisode));
 
@@ -327,7 +327,7 @@ public class MonsterManager
             int tStage   = (int)(double.Parse(waveListTmpl.GetStage(ii)));
             if (tEpisode == Episode && tStage == Stage)
             {
-                WaveListDataSetEntity waveData = (WaveListDataSetEntity)waveListTmpl.Get(ii);
+                WaveListDataSetEntity waveData = waveListTmpl.Get(ii);
                 int waveNum = (int)(double.Parse(waveData.cWave));
 
                 MonsterWave wave = new MonsterWave();
@@ -353,7 +353,7 @@ public class MonsterManager
             int tStage = (int)(double.Parse(waveListTmpl.GetStage(ii)));
             if (tEpisode == Episode && tStage == Stage)
             {
-                WaveList_HardDataSetEntity waveData = (WaveList_HardDataSetEntity)waveListTmpl.Get(ii);
+                WaveList_HardDataSetEntity waveData = waveListTmpl.Get(ii);
                 int waveNum = (int)(double.Parse(waveData.cWave));
 
                 MonsterWave wave = new MonsterWave();
@@ -381,7 +381,7 @@ public class MonsterManager
             int tStage = (int)(double.Parse(waveListTmpl.GetStage(ii)));
             if (tEpisode == Episode && tStage == Stage)
             {
-                WaveList_HellDataSetEntity waveData = (WaveList_HellDataSetEntity)waveListTmpl.Get(ii);
+                WaveList_HellDataSetEntity waveData = waveListTmpl.Get(ii);
                 int waveNum = (int)(double.Parse(waveData.cWave));
 
                 MonsterWave wave = new MonsterWave();

@@ -297,7 +297,7 @@ public class StageDetailUI : Screen2D
 
 		_SelectedDifficulty++;
 
-		if((int)eDIFFICULTY.Hell < (int)_SelectedDifficulty )
+		if( eDIFFICULTY.Hell < _SelectedDifficulty )
 		{
 			_SelectedDifficulty		= eDIFFICULTY.Hell;
 		}
@@ -317,9 +317,9 @@ public class StageDetailUI : Screen2D
 		
 		_SelectedDifficulty--;
 
-		if( 0 > (int)_SelectedDifficulty )
+		if( eDIFFICULTY.Normal > _SelectedDifficulty )
 		{
-			_SelectedDifficulty		= 0;
+			_SelectedDifficulty		= eDIFFICULTY.Normal;
 		}
 		
 		SetDifficultyInfomation();
